@@ -1,0 +1,23 @@
+using Britevex.Diagnostic.Schema.Base;
+using Britevex.Diagnostic.Schema.EnumLists;
+using System.Runtime.Serialization;
+
+namespace Britevex.Diagnostic.Conector.DiagnoserMessage
+{
+    [DataContract]
+    public class DiagnoserMessage
+    {
+        [DataMember]
+        public int MessageID { get; set; }
+        [DataMember]
+        public string Message { get; set; }
+        [DataMember]
+        public string IsActive { get; set; }
+        [DataMember]
+        public DiagnoserImageType MessageType { get; set; }
+        [DataMember]
+        public string CreateDate { get; set; }
+        [DataMember]
+        public string ModifyDate { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Britevex.Diagnostic.Schema
+{
+  [Serializable]
+  [DataContract]
+  public enum DiagnosticType
+  {
+    /// <summary>
+    /// Zero is Producto, so an unset value reads as a product diagnosis.
+    /// </summary>
+    Producto = 0,
+    NoProducto = 1,
+  }
+}

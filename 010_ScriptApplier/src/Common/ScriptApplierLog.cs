@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Diagnostics;
+using System.Reflection;
+using SaciLog;
+
+namespace ScriptApplier.Common
+{
+    public class ScriptApplierLog<T>
+    {
+        static string pathLog;
+        enum EventType
+        {
+            Critical,
+            Error,
+            Info
+        }
+
+        static ScriptApplierLog()
+        {
+            pathLog = string.Empty;
+            pathLog = getTmpPath();
+        }
+
+        public static void loggerCritital(string method, string msg, T value)
+        {
+            writeToFile(method, EventType.Critical, msg, value);
+        }
+
+        public static void loggerError(string method, string msg, T value)
+        {
+            writeToFile(method, EventType.Error, msg, value);
+        }
+
+        public static void loggerInfo(string method, string msg, T value)
+        {
+            writeToFile(method, EventType.Info, msg, value);
+        }
+
+        private static void writeToFile(string method, EventType eventType, string msg, T value)
+        {
+            try
+            {
+                using (StreamWriter outputFile = new StreamWriter(pathLog, true))
+                {
+                    outputFile.WriteLine(string.Format("{0} - {1}: {2} - {3} {4}", DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss tt"), 
+                        value.GetType().Name, eventType.ToString(), method, msg));
+                    outputFile.Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Write("NoCatched: " + ex.Message);
+            }
+            
+        }
+
+        private static string getTmpPath()
+        {
+            string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            SetFullAccessPermissionsForEveryone(assemblyPath);
+            return Path.Combine(assemblyPath, "ScriptApplierLog.txt");
+        }
+
+        private static void SetFullAccessPermissionsForEveryone(string directoryPath)
+        {
+            Process process = Process.Start(Path.Combine(directoryPath, "permissions.bat"), @"""" + directoryPath + @"""");
+            process.WaitForExit();
+        }
+    }
+}
