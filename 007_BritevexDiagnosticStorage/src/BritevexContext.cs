@@ -55,7 +55,7 @@ namespace Britevex.Diagnostic.Storage
         {
             base.OnConfiguring(builder);
             var BriteVexGeneralesContext = new BriteVexGeneralesContext(connectionString);
-            var DataEmpresas = BriteVexGeneralesContext.DataEmpresa.FromSql(queryDataTable);
+            var DataEmpresas = BriteVexGeneralesContext.DataEmpresa.FromSqlRaw(queryDataTable);
             var aliasBDD = string.Empty;
             foreach (var data in DataEmpresas)
             {

@@ -1,5 +1,7 @@
 using Britevex.Diagnostic.Storage.Repository;
 using Britevex.Diagnostic.Schema;
+using Britevex.Diagnostic.Schema.Params_Results;
+using Britevex.Diagnostic.Common.Computer;
 using Microsoft.ApplicationInsights;
 using Microsoft.ApplicationInsights.DataContracts;
 using Microsoft.ApplicationInsights.Extensibility;

@@ -1,5 +1,4 @@
 using Britevex.Diagnostic.Schema.Entities;
-using Britevex.Diagnostic.Schema.Entities.Sistema;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using Britevex.Diagnostic.Schema;
 using Britevex.Diagnostic.Schema.Entities;
-using Britevex.Diagnostic.Storage.DataContext;
+using Britevex.Diagnostic.Storage;
 using System;
 using System.Collections.Generic;
 using System.Linq;

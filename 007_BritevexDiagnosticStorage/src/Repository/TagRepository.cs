@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Britevex.Diagnostic.Schema.Entities;
-using static Britevex.Diagnostic.Storage.Repository.BaseRepositoryCloud;
+using static Britevex.Diagnostic.Storage.BaseRepositoryCloud;
 
 namespace Britevex.Diagnostic.Storage.Repository
 {

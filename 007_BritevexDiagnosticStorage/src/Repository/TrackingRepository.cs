@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Britevex.Diagnostic.Schema.Entities;
 using Microsoft.EntityFrameworkCore;
-using static Britevex.Diagnostic.Storage.Repository.BaseRepositoryTracking;
+using static Britevex.Diagnostic.Storage.BaseRepositoryTracking;
 
 namespace Britevex.Diagnostic.Storage.Repository
 {
@@ -51,9 +51,8 @@ namespace Britevex.Diagnostic.Storage.Repository
         /// </summary>
         public void DeleteAll()
         {
-            // TRUNCATE TABLE with bracketed names is SQL Server syntax, so this only works while
-            // the tracking context targets SQL Server.
-            trackingDiagnosticContext.Database.ExecuteSqlCommand("TRUNCATE TABLE [TrackingLog]");
+            // SQLite has no TRUNCATE TABLE; DELETE without WHERE empties the table.
+            trackingDiagnosticContext.Database.ExecuteSqlRaw("DELETE FROM [TrackingLog]");
         }
 
         public TrackingLog Get(Guid ID)

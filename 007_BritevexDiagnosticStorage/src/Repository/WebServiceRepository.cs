@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using static Britevex.Diagnostic.Storage.Repository.BaseRepositoryCloud;
+using static Britevex.Diagnostic.Storage.BaseRepositoryCloud;
 
 namespace Britevex.Diagnostic.Storage.Repository
 {

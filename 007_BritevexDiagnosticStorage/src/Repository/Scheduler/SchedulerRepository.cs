@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Britevex.Diagnostic.Schema.Entities;
-using static Britevex.Diagnostic.Storage.Repository.BaseRepositoryLocal;
+using static Britevex.Diagnostic.Storage.BaseRepositoryLocal;
 
 namespace Britevex.Diagnostic.Storage.Repository.Scheduler
 {

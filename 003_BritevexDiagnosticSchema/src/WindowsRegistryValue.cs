@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Britevex.Diagnostic.Schema
+{
+    /// <summary>
+    /// Valor de una llave del Registro de Windows, ligado a su llave por WindowsRegistryId.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    public class WindowsRegistryValue : BaseEntity
+    {
+        [DataMember]
+        public System.Guid WindowsRegistryId { get; set; }
+    }
+}
