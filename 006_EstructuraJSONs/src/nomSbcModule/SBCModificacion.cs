@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using System.IO.Compression;
-using static nomSbcModule.EstructuraJSONs;
+using EstructuraJSONs;
 using System.Globalization;
 
 namespace nomSbcModule
@@ -697,8 +697,7 @@ namespace nomSbcModule
             {
                 return 0;
             }
-            Console.WriteLine("Impresion de dias base:" + jsonEmpleadoParteVariable.SBCPartVariableNuevo);
-            Console.WriteLine(jsonEmpleadoParteVariable.DiasBase);
+            Console.WriteLine("Impresion de dias base:" + jsonEmpleadoParteVariable.DiasBase);
 
             return jsonEmpleadoParteVariable.TotalPercVariable / jsonEmpleadoParteVariable.DiasBase;
         }
