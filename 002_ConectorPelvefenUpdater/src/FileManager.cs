@@ -44,7 +44,7 @@ namespace ConectorPelvefen.Updater
 					var message = ServiceHelper.CallRestService(new CallServiceParams
 					{
 						AuthorizationHeader = string.Empty,
-						Format = Format.Json,
+						Format = Format.JSON,
 						Parameters = new object[] { param },
 						RequestUri = new Uri(ConfigUtil.Get("CompareHash")),
 						RestMethod = RestMethod.POST,

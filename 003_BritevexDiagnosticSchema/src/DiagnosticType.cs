@@ -12,5 +12,11 @@ namespace Britevex.Diagnostic.Schema
     /// </summary>
     Producto = 0,
     NoProducto = 1,
+    /// <summary>
+    /// Kinds of product diagnosis the service keeps a version id for.
+    /// </summary>
+    Install = 2,
+    Update = 3,
+    Repair = 4,
   }
 }

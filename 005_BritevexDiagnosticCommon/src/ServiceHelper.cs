@@ -243,7 +243,7 @@ namespace Britevex.Diagnostic.Common
             // GET parameters go onto the URL unencoded. The separator switches to "&" once the URL
             // holds "?", e.g. "a/" with {x:1,y:2} gives "a/?x=1&y=2", then "/?" becomes "?" giving
             // "a?x=1&y=2".
-            if (parameters.method == RequestMethods.Get)
+            if (parameters.method == RequestMethods.GET)
             {
                 string _joinChar = "?";
                 foreach (KeyValuePair<string, string> param in parameters.parameters)
@@ -257,7 +257,7 @@ namespace Britevex.Diagnostic.Common
                 }
                 parameters.url = parameters.url.Replace("/?", "?");
             }
-            else if (parameters.method == RequestMethods.Post)
+            else if (parameters.method == RequestMethods.POST)
             {
                 // POST parameters become a flat JSON object of string values, not escaped, e.g.
                 // {"x":"1","y":"2"}.
@@ -314,7 +314,7 @@ namespace Britevex.Diagnostic.Common
                     }
 
                     // GET never writes a body, even when preFormatedParameters is set.
-                    if (parameters.method != RequestMethods.Get)
+                    if (parameters.method != RequestMethods.GET)
                     {
                         using (var stream = request.GetRequestStream())
                         {
@@ -324,11 +324,11 @@ namespace Britevex.Diagnostic.Common
 
                     HttpWebResponse response = (HttpWebResponse) await request.GetResponseAsync();
                     string _responseString = "";
-                    if (parameters.output.Type == TypeRequestOutput.String)
+                    if (parameters.output.Type == TypeRequestOutput.TXT)
                     {
                         _responseString = new StreamReader(response.GetResponseStream()).ReadToEnd();
                     }
-                    else if (parameters.output.Type == TypeRequestOutput.File)
+                    else if (parameters.output.Type == TypeRequestOutput.FILE)
                     {
                         Stream responseStream = response.GetResponseStream();
                         int count = 0;
@@ -382,12 +382,12 @@ namespace Britevex.Diagnostic.Common
                 }
 
                 _result.success = false;
-                _result.messages.Add(new ResponseMessage { type = MessageType.Message, message = "MensajePendiente: " + _responseStringBuilder });
+                _result.messages.Add(new ResponseMessage { type = MessageType.Fail, message = "MensajePendiente: " + _responseStringBuilder });
             }
             catch (Exception ex)
             {
                 _result.success = false;
-                _result.messages.Add(new ResponseMessage { type = MessageType.Message, message = "MensajePendiente: " + ex.Message });
+                _result.messages.Add(new ResponseMessage { type = MessageType.Fail, message = "MensajePendiente: " + ex.Message });
             }
 
             return _result;

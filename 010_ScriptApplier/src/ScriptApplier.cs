@@ -168,7 +168,7 @@ namespace ScriptApplier
         /// contents and runs the embedded ADDCatalogos, DBDirectory and Master sets instead; any
         /// other value runs the files in the directory.
         /// </summary>
-        public bool ApplySqlScript(String DirectoryScriptSource, Int32 ApplySpecific = 1)
+        public bool ApplySqlScript(String DirectoryScriptSource, Int32 ApplySpecific)
         {
             try
             {

@@ -1150,13 +1150,13 @@ namespace ConfiguradorSaci
                         strB.Append(fline + "\r\n");
                     }
                     else
-                        if (line.Contains("DB_Directory") & line.Contains("<add") & line.Contains("connectionString"))
+                        if (line.Contains("DB_Directory") & line.Contains("<add") & line.Contains("connectionString") && DBServerName != "")
                     {
                         fline = "    <add name=\"DB_Directory\" connectionString=\"Data Source=" + encodeXMLCharacter(DBServerName) + ";Initial Catalog=DB_Directory;Integrated Security=true;\" providerName=\"System.Data.SqlClient\"/>";
                         strB.Append(fline + "\r\n");
                     }
                     else
-                        if (line.Contains("MASTER") & line.Contains("<add") & line.Contains("connectionString"))
+                        if (line.Contains("MASTER") & line.Contains("<add") & line.Contains("connectionString") && DBServerName != "")
                     {
                         fline = "    <add name=\"MASTER\" connectionString=\"Data Source=" + encodeXMLCharacter(DBServerName) + ";Initial Catalog=master;Integrated Security=true;\" providerName=\"System.Data.SqlClient\"/>";
                         strB.Append(fline + "\r\n");

@@ -49,7 +49,7 @@ namespace DiagnoserMessages
         /// <param name="msg">Mensaje o texto a escribir</param>
         /// <param name="imageTypeEnum">Tipo de imagen que se agregará al mensaje.</param>
         /// <param name="userIdShowWindows">En caso de comunicar con ventanas externas el id del usuario.</param>
-        public static void SetMessage(string msg, DiagnoserImageType imageTypeEnum, int userIdShowWindows)
+        public static void SetMessage(string msg, DiagnoserImageTypeEnum imageTypeEnum, int userIdShowWindows)
         {
             try
             {

@@ -113,7 +113,7 @@ namespace PelvefenLite
         /// <summary>
         /// Forwards manager events to the message database, which also starts the viewer.
         /// </summary>
-        private static void OnDiagnoserSetMessage(string msg, DiagnoserImageType imageTypeEnum, int userIdShowWindows)
+        private static void OnDiagnoserSetMessage(string msg, DiagnoserImageTypeEnum imageTypeEnum, int userIdShowWindows)
         {
             DiagnoserMessageConext.SetMessage(msg, imageTypeEnum, userIdShowWindows);
         }

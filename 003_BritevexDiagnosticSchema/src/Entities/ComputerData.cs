@@ -28,5 +28,8 @@ namespace Britevex.Diagnostic.Schema.Entities
     [DataMember]
     public string Firewall { get; set; }
 
+    [DataMember]
+    public string SQLServerVersion { get; set; }
+
   }
 }

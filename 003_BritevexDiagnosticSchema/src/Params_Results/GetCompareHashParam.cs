@@ -19,5 +19,10 @@ namespace Britevex.Diagnostic.Schema.Params_Results
         /// Nombre del archivo a Buscar.
         /// </summary>
         public string FileName { get; set; }
+
+        /// <summary>
+        /// Carpeta del blob donde se encuentra el archivo.
+        /// </summary>
+        public string BlobStorage { get; set; }
     }
 }

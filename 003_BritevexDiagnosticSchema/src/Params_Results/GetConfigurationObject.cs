@@ -12,6 +12,8 @@ namespace Britevex.Diagnostic.Schema.Params_Results
         public string day { get; set; }
 
         public string hour { get; set; }
+
+        public string userId { get; set; }
     }
 
     public class GetConfigurationObjectProductList

@@ -33,5 +33,25 @@ namespace Britevex.Diagnostic.Schema.Params_Results
 
         [DataMember]
         public string SQLInstance { get; set; }
+        /// <summary>
+        /// "sql" or "access" (Comercial Start / Pro).
+        /// </summary>
+        [DataMember]
+        public string DbEngine { get; set; }
+        [DataMember]
+        public string spString { get; set; }
+        /// <summary>
+        /// "on" or "off".
+        /// </summary>
+        [DataMember]
+        public string InstallServiceSupportProcess { get; set; }
+        [DataMember]
+        public string SynkWithWOpen { get; set; }
+        [DataMember]
+        public string IP { get; set; }
+        [DataMember]
+        public string UserName { get; set; }
+        [DataMember]
+        public string OrganizationName { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using Britevex.Diagnostic.Schema.EnumLists;
 using Britevex.Diagnostic.WebApp.DiagnoserMessage;
 
 using Microsoft.EntityFrameworkCore;
@@ -102,7 +103,7 @@ namespace DiagnoserMessages
 
         private static void ExecuteDiagnoserMessage(int userIdShowWindows = 0)
         {
-            List<int> sessions = Britevex.Diagnostic.Common.Utils.BritevexUtil.obtenerSesionesProcesos(userIdShowWindows);
+            List<int> sessions = Britevex.Diagnostic.Common.Utils.BritevexUtil.obtenerSesionesProcesos();
             // Without a session there is nowhere to show the window; the exception goes to the
             // caller's catch.
             if (sessions.Count == 0) { throw new Exception(); }

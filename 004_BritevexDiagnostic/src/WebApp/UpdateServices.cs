@@ -6,6 +6,7 @@ using Britevex.Diagnostic.Core.Scheduler;
 
 using Britevex.Diagnostic.Schema;
 using Britevex.Diagnostic.Schema.Params_Results;
+using Britevex.Diagnostic.Schema.EnumLists;
 using Britevex.Diagnostic.Schema.Params_Results.GetDownloadMode;
 using Britevex.Diagnostic.Tracking;
 

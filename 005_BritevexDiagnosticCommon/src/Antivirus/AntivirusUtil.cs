@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Resources;
-using VirusTotalNET;
-using VirusTotalNET.Objects;
 using Britevex.Diagnostic.Common.FileSystem;
 using Britevex.Diagnostic.Common.Firewall;
 

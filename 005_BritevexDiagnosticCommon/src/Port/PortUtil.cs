@@ -3,7 +3,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
-using BritevexUtils = Britevex.Diagnostic.Common.BritevexUtil;
+using BritevexUtils = Britevex.Diagnostic.Common.Utils.BritevexUtil;
 using Microsoft.ApplicationInsights.DataContracts;
 using Britevex.Diagnostic.Tracking;
 

@@ -237,6 +237,18 @@ namespace Britevex.Diagnostic.Common.Utils
         }
 
 
+        /// <summary>
+        /// Valores de InstallServiceSupportProcess y SynkWithWOpen ("1" o "0") en el appSettings
+        /// del archivo .config del servicio de Comercial Start / Pro; vacío el que no está.
+        /// </summary>
+        public static Tuple<string, string> GetValidateChecksSProWOpen(string configPath)
+        {
+            var settings = System.Xml.Linq.XDocument.Load(configPath).Descendants("appSettings").SelectMany(x => x.Elements("add"));
+            string Value(string key) => settings.FirstOrDefault(x => (string)x.Attribute("key") == key)?.Attribute("value")?.Value ?? "";
+
+            return Tuple.Create(Value("InstallServiceSupportProcess"), Value("SynkWithWOpen"));
+        }
+
         public static void SetValueFromPropertyFile(string valueToChange, string newValue, string productPath)
         {
             try
@@ -446,7 +458,7 @@ namespace Britevex.Diagnostic.Common.Utils
                         var installerName = installerWithPath.Substring(installerWithPath.LastIndexOf("\\") + 1);
                         TrackingUtil.TraceEvent(new EventTelemetry
                         {
-                            Name = EventTracesType.Install.ToString(),
+                            Name = EventTracesType.instalacionComponente.ToString(),
                             Timestamp = DateTimeOffset.Now,                            
                             Properties = { { "nombreInstalador", installerName.ToUpper() } },
                             Metrics = { ["processingTime"] = stopwatch.Elapsed.TotalMilliseconds }

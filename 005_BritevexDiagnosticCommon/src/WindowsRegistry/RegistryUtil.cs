@@ -389,6 +389,36 @@ namespace Britevex.Diagnostic.Common.WindowsRegistry
         }
 
         /// <summary>
+        /// Ruta de la primera subllave de subkey cuyo valor KeyName contiene pattern, por ejemplo
+        /// la llave de desinstalación de un producto por su DisplayName; null si ninguna coincide o
+        /// no se puede leer el registro.
+        /// </summary>
+        public string GetRouteSubkeyFromSubKey(RegistryKey rk, string subkey, string KeyName, string pattern)
+        {
+            try
+            {
+                rk = GetRegistryVersion(rk);
+                using (var subkeys = rk.OpenSubKey(subkey))
+                {
+                    foreach (string s in subkeys.GetSubKeyNames())
+                    {
+                        using (var targetKey = subkeys.OpenSubKey(s))
+                        {
+                            if (targetKey?.GetValue(KeyName)?.ToString().Contains(pattern) == true)
+                            {
+                                return subkey + "\\" + s;
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Ejecutar el servicio para configurar permiso de modificar registro del usuario actual.
         /// </summary>
         /// <param name="type"></param>

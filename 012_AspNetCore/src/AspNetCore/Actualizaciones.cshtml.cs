@@ -1,5 +1,6 @@
 #pragma checksum "/Views/Actualizaciones/Actualizaciones.cshtml" "SHA1" "4c485ae07366f504f2cc026e3defa5ec48431816"
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCore.Views_Actualizaciones_Actualizaciones), @"mvc.1.0.view", @"/Views/Actualizaciones/Actualizaciones.cshtml")]
 namespace AspNetCore
 {
     using System;
@@ -22,31 +23,26 @@ using Britevex.Diagnostic.WebApp;
 #line hidden
 
 #line 4 "/Views/_ViewImports.cshtml"
-using Britevex.Diagnostic.WebApp.Api.Controller.Api;
 
 #line default
 #line hidden
 
 #line 6 "/Views/Actualizaciones/Actualizaciones.cshtml"
-using Britevex.Diagnostic.WebApp.Api.Controller.Api.Actualizaciones;
 
 #line default
 #line hidden
 
 #line 7 "/Views/Actualizaciones/Actualizaciones.cshtml"
-using Britevex.Diagnostic.WebApp.Api.Controller.Api.Updates;
 
 #line default
 #line hidden
 
 #line 8 "/Views/Actualizaciones/Actualizaciones.cshtml"
-using Britevex.Diagnostic.WebApp.Controllers.Api.Actualizaciones;
 
 #line default
 #line hidden
 
 #line 9 "/Views/Actualizaciones/Actualizaciones.cshtml"
-using Britevex.Diagnostic.WebApp.Controllers.Api.Updates;
 
 #line default
 #line hidden
@@ -62,13 +58,11 @@ using Britevex.Diagnostic.WebApp.Controllers.Api.Updates;
 #line hidden
 
 #line 13 "/Views/Actualizaciones/Actualizaciones.cshtml"
-using static Britevex.Diagnostic.WebApp.Api.Controller.Api.Actualizaciones.ActualizacionesController;
 
 #line default
 #line hidden
 
 #line 1 "/Views/_ViewImports.cshtml"
-using Britevex.Diagnostic.Tracking.Data.Model.Tracking;
 
 #line default
 #line hidden

@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCore.Views_Actualizador_Actualizador), @"mvc.1.0.view", @"/Views/Actualizador/Actualizador.cshtml")]
 namespace AspNetCore
 {
     #line hidden
@@ -44,12 +45,10 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 8 "F:\Repositorios\CDI\v1.6.1\src\Components\WebApp\Britevex.Diagnostic.WebApp\Views\_ViewImports.cshtml"
-    using Britevex.Diagnostic.WebApp.Models.SystemViewModels;
 
     #line default
     #line hidden
     #line 9 "F:\Repositorios\CDI\v1.6.1\src\Components\WebApp\Britevex.Diagnostic.WebApp\Views\_ViewImports.cshtml"
-    using Britevex.Diagnostic.WebApp.Common;
 
     #line default
     #line hidden
@@ -64,7 +63,6 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 12 "F:\Repositorios\CDI\v1.6.1\src\Components\WebApp\Britevex.Diagnostic.WebApp\Views\_ViewImports.cshtml"
-    using Britevex.Diagnostic.Tracking.Core.InstallDiagnostic;
 
     #line default
     #line hidden

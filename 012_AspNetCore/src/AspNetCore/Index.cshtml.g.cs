@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCore.Views_Instalador_Index), @"mvc.1.0.view", @"/Views/Instalador/Index.cshtml")]
 namespace AspNetCore
 {
     #line hidden
@@ -9,7 +10,6 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Mvc.Rendering;
     using Microsoft.AspNetCore.Mvc.ViewFeatures;
     using Microsoft.AspNetCore.Razor.TagHelpers;
-    using Microsoft.ApplicationInsights.AspNetCore.TagHelpers;
     #line 1 "C:\WorkSpace\DesarrolloCAFI_v2.0\WebApp\Views\_ViewImports.cshtml"
     using Britevex.Diagnostic.WebApp;
 
@@ -360,7 +360,9 @@ namespace AspNetCore
             WriteLiteral("                                </div>\r\n                            </div>\r\n                        </div>\r\n                    </div>\r\n                </div>\r\n            </div>\r\n        </div>\r\n\r\n        <div class=\"tab-pane\">\r\n        </div>\r\n    </div>\r\n\r\n</div>\r\n\r\n");
             DefineSection("Scripts", async() => {
                 WriteLiteral("\r\n\r\n    ");
+                Write(await Html.PartialAsync("_computerData"));
                 WriteLiteral("\r\n    ");
+                Write(await Html.PartialAsync("_indexController"));
             }
             );
         }

@@ -1,3 +1,4 @@
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCore.Views_Scheduler_Scheduler), @"mvc.1.0.view", @"/Views/Scheduler/Scheduler.cshtml")]
 namespace AspNetCore
 {
     #line hidden

@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc.Razor;
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCore.Views_Updater), @"mvc.1.0.view", @"/Views/Updater.cshtml")]
 namespace AspNetCore
 {
     /// <summary>

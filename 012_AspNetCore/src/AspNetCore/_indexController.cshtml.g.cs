@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCore.Views_Instalador__indexController), @"mvc.1.0.view", @"/Views/Instalador/_indexController.cshtml")]
 namespace AspNetCore
 {
     #line hidden
@@ -8,7 +9,6 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Mvc.Rendering;
     using Microsoft.AspNetCore.Mvc.ViewFeatures;
     using Microsoft.AspNetCore.Razor.TagHelpers;
-    using Microsoft.ApplicationInsights.AspNetCore.TagHelpers;
 #line 1 "C:\WorkSpace\DesarrolloCAFI_v2.0\WebApp\Views\_ViewImports.cshtml"
 using Britevex.Diagnostic.WebApp;
 

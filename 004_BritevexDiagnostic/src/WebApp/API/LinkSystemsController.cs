@@ -8,6 +8,7 @@ using Britevex.Diagnostic.Core.DiagnoserFactory.Interface;
 using Britevex.Diagnostic.Schema;
 using Britevex.Diagnostic.Schema.Entities;
 using Britevex.Diagnostic.Schema.Params_Results;
+using Britevex.Diagnostic.Schema.EnumLists;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Win32;
 using Newtonsoft.Json;

@@ -59,7 +59,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
 
                 //Tracking - apertura de app
                 EventTelemetry telemetryInit = new EventTelemetry() {
-                    Name = EventTracesType.InitialPage.ToString(),
+                    Name = EventTracesType.inicioPelvefen.ToString(),
                     Timestamp = DateTime.Now
                 };
 
@@ -127,7 +127,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
 
                 stopwatch.Stop();
                 EventTelemetry telemetry = new EventTelemetry() {
-                    Name = EventTracesType.DiagnosticResult.ToString(),
+                    Name = EventTracesType.accesoDiagnose.ToString(),
                     Timestamp = DateTime.Now
                 };
 
@@ -342,7 +342,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
             try {
                 //Llamada servicio web para obtener las ultimas versiones de cada producto
                 string serviceUrl = GetAllVersions + Type;
-                string serviceResults = ServiceHelper.CallRestService(serviceUrl, RestMethod.GetMethod);
+                string serviceResults = ServiceHelper.CallRestService(serviceUrl, RestMethod.GET);
                 result = JsonConvert.DeserializeObject<List<SystemVersionResult>>(serviceResults);
                 result = (from x in result where new[] { "Contabilidad", "Bancos", "Comercial", "ComercialStartPro", "Nominas", "FacturaElectronica" }.Any(x.Name.Contains) select x).ToList();
                 //En caso de que la lista venga en 0 es porque la consulta fue incorrecta
@@ -673,7 +673,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
 
             var requestParams = new RequestParams()
             {
-                method = RequestMethods.Post,
+                method = RequestMethods.POST,
                 contentType = "application/json",
                 url = $"{scheme}://{ipSDK}:{puerto}/Diagnosticador/GetSystemProductVersion"
             };
@@ -686,7 +686,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
                 response.data = MessageType.Error.ToString();
                 response.messages.Add(new ResponseMessage() {
                     type = MessageType.Error,
-                    message = string.Format(Resource.msgServerValidationError, ipSDK)
+                    message = string.Format(Resource.msgServerValidationError, ipSDK, requestParams.url)
                 });
                 return Ok(response);
             }
@@ -708,7 +708,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
                     response.data = MessageType.Error.ToString();
                     response.messages.Add(new ResponseMessage() {
                         type = MessageType.Error,
-                        message = string.Format(Resource.msgSDKRemoteLocation)
+                        message = string.Format(Resource.msgSDKRemoteLocation, ipSDK)
                     });
 
                     return Ok(response);
@@ -719,7 +719,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
                 response.data = MessageType.Error.ToString();
                 response.messages.Add(new ResponseMessage() {
                     type = MessageType.Error,
-                    message = string.Format(Resource.msgSDKRemoteLocation)
+                    message = string.Format(Resource.msgSDKRemoteLocation, ipSDK)
                 });
 
                 return Ok(response);
@@ -740,7 +740,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
                 response.data = "";
                 response.messages.Add(new ResponseMessage() {
                     type = MessageType.Error,
-                    message = string.Format(Resource.msgSDKRemoteLocation)
+                    message = string.Format(Resource.msgSDKRemoteLocation, system)
                 });
 
                 return Ok(response);
@@ -773,7 +773,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
 
 
                     var requestParams = new RequestParams() {
-                        method = RequestMethods.Get,
+                        method = RequestMethods.GET,
                         contentType = "application/json",
                         url = $"{Request.Scheme}://{AddData.Ip}:{puerto}/Diagnosticador/GetADDData"
                     };
@@ -824,7 +824,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
                 response.data = null;
                 response.messages.Add(new ResponseMessage() {
                     type = MessageType.Error,
-                    message = string.Format(Resource.msgSDKRemoteLocation)
+                    message = string.Format(Resource.msgSDKRemoteLocation, system)
                 });
 
                 return Ok(response);
@@ -903,7 +903,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
                 stopwatch.Stop();
                 EventTelemetry telemetry = new EventTelemetry()
                 {
-                    Name = EventTracesType.ComputerData.ToString(),
+                    Name = EventTracesType.accesoDiagnose.ToString(),
                     Timestamp = DateTime.Now
                 };
 
@@ -1103,7 +1103,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
             int? puerto = 5000;
 
             var requestParams = new RequestParams() {
-                method = RequestMethods.Post,
+                method = RequestMethods.POST,
                 contentType = "application/json",
                 url = $"{this.Request.Scheme}://{ipTerminal}:{puerto}/Diagnosticador/GetSystemProductVersion"
             };
@@ -1116,7 +1116,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
                 response.data = MessageType.Error.ToString();
                 response.messages.Add(new ResponseMessage() {
                     type = MessageType.Error,
-                    message = string.Format(Resource.msgServerValidationError, ipTerminal)
+                    message = string.Format(Resource.msgServerValidationError, ipTerminal, requestParams.url)
                 });
                 return Ok(response);
             }

@@ -52,7 +52,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers
                 
                 var eventTel = new EventTelemetry
                 {
-                    Name = EventTracesType.ProductosInstalados.ToString(),
+                    Name = EventTracesType.obtencionComponentesInstalados.ToString(),
                     Timestamp = DateTime.Now,
                 };
                 // This builds the installed-products event on every request, because MVC creates a
@@ -141,7 +141,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers
             stopwatch.Stop();
             var eventTel = new EventTelemetry
             {
-                Name = EventTracesType.StartApp.ToString(),
+                Name = EventTracesType.inicioPelvefen.ToString(),
                 Timestamp = DateTime.Now
             };
             eventTel.Properties["dataHostName"] = result.HostName ?? "N/A";

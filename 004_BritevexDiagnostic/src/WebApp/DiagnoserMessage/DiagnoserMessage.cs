@@ -1,3 +1,4 @@
+using Britevex.Diagnostic.Schema.EnumLists;
 using Britevex.Diagnostic.Schema.Params_Results;
 using System.Runtime.Serialization;
 

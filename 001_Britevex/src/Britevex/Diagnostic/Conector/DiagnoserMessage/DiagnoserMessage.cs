@@ -1,4 +1,3 @@
-using Britevex.Diagnostic.Schema.Base;
 using Britevex.Diagnostic.Schema.EnumLists;
 using System.Runtime.Serialization;
 
@@ -14,7 +13,7 @@ namespace Britevex.Diagnostic.Conector.DiagnoserMessage
         [DataMember]
         public string IsActive { get; set; }
         [DataMember]
-        public DiagnoserImageType MessageType { get; set; }
+        public DiagnoserImageTypeEnum MessageType { get; set; }
         [DataMember]
         public string CreateDate { get; set; }
         [DataMember]

@@ -1,4 +1,4 @@
-namespace Britevex.Diagnostic.WebApp.DiagnoserMessage
+namespace Britevex.Diagnostic.Schema.EnumLists
 {
     /// <summary>
     /// Values start at 1, so a default zero matches no category.

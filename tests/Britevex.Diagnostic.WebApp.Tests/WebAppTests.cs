@@ -1,0 +1,98 @@
+using Britevex.Diagnostic.Core.Scheduler;
+using Britevex.Diagnostic.Schema.Params_Results;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc.Testing;
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Britevex.Diagnostic.WebApp.Tests
+{
+    /// <summary>
+    /// Requests go through the app's own host; each one sets the connection addresses that the IP
+    /// filter reads (the server's own address is 10.0.0.5).
+    /// </summary>
+    public class WebAppTests : IClassFixture<WebApplicationFactory<Program>>
+    {
+        private readonly WebApplicationFactory<Program> _factory;
+
+        public WebAppTests(WebApplicationFactory<Program> factory)
+        {
+            _factory = factory;
+        }
+
+        private async Task<(int status, string body)> Send(string method, string path, string remoteIp = "127.0.0.1", string json = null)
+        {
+            HttpContext context = await _factory.Server.SendAsync(c =>
+            {
+                c.Request.Method = method;
+                c.Request.Path = path;
+                c.Connection.RemoteIpAddress = IPAddress.Parse(remoteIp);
+                c.Connection.LocalIpAddress = IPAddress.Parse("10.0.0.5");
+                if (json != null)
+                {
+                    c.Request.ContentType = "application/json";
+                    c.Request.Body = new MemoryStream(Encoding.UTF8.GetBytes(json));
+                }
+            });
+            return (context.Response.StatusCode, new StreamReader(context.Response.Body).ReadToEnd());
+        }
+
+        [Fact]
+        public async Task ActualizacionesPageRendersWithLayoutAndResourceText()
+        {
+            var (status, body) = await Send("GET", "/Actualizaciones/Actualizaciones");
+
+            Assert.Equal(200, status);
+            Assert.Contains("<title>Actualizaciones Autom", body);
+            Assert.Contains("<h2>Actualizaciones disponibles</h2>", body);
+            Assert.Contains("/Actualizaciones/SaveConfigurationProduct", body);
+        }
+
+        [Fact]
+        public async Task SavedConfigurationIsReadBack()
+        {
+            var (saveStatus, saved) = await Send("POST", "/Actualizaciones/SaveConfigurationProduct", json:
+                "{\"products\":[{\"productDescription\":\"Bancos\",\"day\":\"5\",\"userId\":\"7\",\"hour\":\"09:30\"}]}");
+            var (_, read) = await Send("GET", "/Actualizaciones/GetConfigurationProduct");
+
+            Assert.Equal((200, "true"), (saveStatus, saved));
+            Assert.Equal("[{\"productDescription\":\"Bancos\",\"day\":\"5\",\"hour\":\"09:30\",\"userId\":\"7\"}]", read);
+        }
+
+        [Fact]
+        public async Task LogReportReturnsWhatWasLogged()
+        {
+            string text = "Actualización " + Guid.NewGuid();
+            var register = new GetLogUpdateRegisterResult { horaInicial = DateTime.Now, text = text, resultado = "Falló la actualización del producto.", horaFinal = DateTime.Now };
+            register.details.Add("detalle");
+            new AutomaticUpdateManager().addRegisterToLog(register);
+
+            var (status, body) = await Send("GET", "/Actualizaciones/GetUpdatesLogReport");
+
+            Assert.Equal(200, status);
+            Assert.Contains("\"text\":\"" + text + "\",\"resultado\":\"Falló la actualización del producto.\",\"details\":[\"detalle\"]", body);
+        }
+
+        [Theory]
+        [InlineData("192.168.1.20", 401)]
+        [InlineData("10.0.0.5", 200)]
+        public async Task FilterRefusesRemoteCallersButNotTheServersOwnAddress(string remoteIp, int expected)
+        {
+            var (status, _) = await Send("GET", "/Help/Help", remoteIp);
+
+            Assert.Equal(expected, status);
+        }
+
+        [Fact]
+        public async Task DeleteIsRefusedByTheMiddleware()
+        {
+            var (status, body) = await Send("DELETE", "/Actualizaciones/GetConfigurationProduct");
+
+            Assert.Equal((405, "Method Not Allowed"), (status, body));
+        }
+    }
+}
