@@ -33,7 +33,6 @@ var model = {
         model.obtenerProductosInstalados(function () {
             model.cargarProductosInterfaz();
             model.carlcularBotones();
-            model.prepararInterfazDescargas(false);
         });
     },
     obtenerProductosInstalados: function (callback) {
@@ -52,15 +51,16 @@ var model = {
         });
         controller.productos();
     },
+    // La exportación de datos del usuario solo se ofrece cuando el servicio la permite.
     carlcularBotones: function () {
-        $('#Opciones .icoExportUserInfo').toggle(model.programasPrerequisitos.exportAccess !== false);
+        model.get('/Diagnosticador/ValidExportAccess', function (access) { $('#Opciones .icoExportUserInfo').toggle(access); });
         $('#OpcionesInstalador button').prop('disabled', model.productoSeleccionado == null);
     },
     seleccionProducto: function (event) {
         $('.Product, .OtherProduct').removeClass('selected');
         var elemento = $(event.currentTarget).addClass('selected');
         model.productoSeleccionado = elemento.attr('data-name') || elemento.attr('paquete');
-        model.carlcularBotones();
+        $('#OpcionesInstalador button').prop('disabled', false);
     },
     accederDiagnostico: function (lite) {
         window.location = '/Diagnosticador/Diagnosticador' + (lite === true ? '?lite=true' : '');

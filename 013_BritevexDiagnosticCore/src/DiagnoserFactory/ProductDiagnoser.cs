@@ -1,4 +1,3 @@
-using Britevex.Diagnostic.Common;
 using Britevex.Diagnostic.Common.Utils;
 using Britevex.Diagnostic.Common.WindowsRegistry;
 using Britevex.Diagnostic.Core.DiagnoserFactory.Interface;
