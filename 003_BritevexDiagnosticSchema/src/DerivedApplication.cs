@@ -12,5 +12,10 @@ namespace Britevex.Diagnostic.Schema
     {
         [DataMember]
         public System.Guid BaseLineId { get; set; }
+        /// <summary>
+        /// Aplicación de terceros (DisplayName en Programas instalados) que usa el producto.
+        /// </summary>
+        [DataMember]
+        public string Name { get; set; }
     }
 }

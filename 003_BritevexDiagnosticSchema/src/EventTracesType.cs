@@ -32,6 +32,7 @@ namespace Britevex.Diagnostic.Schema
     accesoActualizador=16,
     obtencionProductoActualizar=17,
     descargadoProductoActualizar=18,
-    reparadoArchivosyServicios=19
+    reparadoArchivosyServicios=19,
+    Downloads=20
   }
 }

@@ -11,4 +11,9 @@ public class NetFwVersion : BaseEntity
 {
     [DataMember]
     public System.Guid SqlVersionId { get; set; }
+    /// <summary>
+    /// Versión de .NET Framework, como la da SQLUtil.GetNetVersion ("461").
+    /// </summary>
+    [DataMember]
+    public string Name { get; set; }
 }

@@ -12,5 +12,10 @@ namespace Britevex.Diagnostic.Schema
     {
         [DataMember]
         public System.Guid BaseLineId { get; set; }
+        /// <summary>
+        /// Nombre del proceso, sin extensión.
+        /// </summary>
+        [DataMember]
+        public string Name { get; set; }
     }
 }

@@ -38,5 +38,9 @@ namespace Britevex.Diagnostic.Schema
         /// Elemento no está activado
         /// </summary>
         NotActivated,
+        /// <summary>
+        /// Elemento que no se pudo revisar o que conviene atender
+        /// </summary>
+        Warning,
     }
 }

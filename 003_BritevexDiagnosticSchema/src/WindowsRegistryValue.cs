@@ -12,5 +12,12 @@ namespace Britevex.Diagnostic.Schema
     {
         [DataMember]
         public System.Guid WindowsRegistryId { get; set; }
+        /// <summary>
+        /// Nombre del valor y el dato esperado.
+        /// </summary>
+        [DataMember]
+        public string Name { get; set; }
+        [DataMember]
+        public string Value { get; set; }
     }
 }

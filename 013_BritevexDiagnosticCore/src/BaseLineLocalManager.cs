@@ -19,7 +19,7 @@ namespace Britevex.Diagnostic.Core
     /// <summary>
     /// Datos locales de los productos instalados y del usuario final del equipo.
     /// </summary>
-    public class BaseLineLocalManager
+    public partial class BaseLineLocalManager
     {
         /// <summary>
         /// Productos de SystemList con versión instalada. Una cuarta parte de la versión distinta

@@ -4,6 +4,7 @@
 //   catalogue/blobs/<container>/<blob path>   the stored files, served as {UrlAzureBlobs}<container>/<blob path>
 //   catalogue/versions.json                   the systems' versions and their ids (Versions.cs)
 //   catalogue/endusers.json, cp.json          end users by computer and postal codes (EndUsers.cs)
+//   catalogue/sqlversions.json, systems.json  recommended SQL Server and the system list (Installers.cs)
 using Britevex.Diagnostic.Schema.Params_Results;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -33,5 +34,7 @@ app.MapPost("/api/CompareHash", (GetCompareHashParam param) =>
 
 app.MapVersions(Path.Combine(AppContext.BaseDirectory, "catalogue"));
 app.MapEndUsers(Path.Combine(AppContext.BaseDirectory, "catalogue"));
+app.MapInstallers(Path.Combine(AppContext.BaseDirectory, "catalogue"));
+app.MapBaseLines(Path.Combine(AppContext.BaseDirectory, "catalogue"));
 
 app.Run();

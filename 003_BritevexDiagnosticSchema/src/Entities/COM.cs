@@ -12,5 +12,17 @@ namespace Britevex.Diagnostic.Schema.Entities
     {
         [DataMember]
         public Guid BaseLineId { get; set; }
+        /// <summary>
+        /// Biblioteca del componente y su carpeta, como las registra regsvr32.
+        /// </summary>
+        [DataMember]
+        public string Name { get; set; }
+        [DataMember]
+        public string Path { get; set; }
+        /// <summary>
+        /// ProgID con el que el componente queda registrado en HKLM\SOFTWARE\Classes.
+        /// </summary>
+        [DataMember]
+        public string ProgId { get; set; }
     }
 }

@@ -12,5 +12,12 @@ namespace Britevex.Diagnostic.Schema.Entities
     {
         [DataMember]
         public Guid BaseLineId { get; set; }
+        /// <summary>
+        /// Dato que el diagnóstico solo muestra.
+        /// </summary>
+        [DataMember]
+        public string Name { get; set; }
+        [DataMember]
+        public string Value { get; set; }
     }
 }

@@ -12,5 +12,14 @@ namespace Britevex.Diagnostic.Schema.Entities
     {
         [DataMember]
         public Guid BaseLineId { get; set; }
+        /// <summary>
+        /// Aplicación requerida (DisplayName en Programas instalados) y su instalador.
+        /// </summary>
+        [DataMember]
+        public string Name { get; set; }
+        [DataMember]
+        public string InstallerName { get; set; }
+        [DataMember]
+        public int InstallationOrder { get; set; }
     }
 }

@@ -12,5 +12,14 @@ namespace Britevex.Diagnostic.Schema.Entities
     {
         [DataMember]
         public Guid BaseLineId { get; set; }
+        /// <summary>
+        /// Protocolo (TCP, UDP) del puerto que debe estar escuchando en el equipo.
+        /// </summary>
+        [DataMember]
+        public string Name { get; set; }
+        [DataMember]
+        public string Host { get; set; }
+        [DataMember]
+        public string Port { get; set; }
     }
 }

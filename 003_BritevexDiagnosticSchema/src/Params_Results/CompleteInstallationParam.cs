@@ -26,5 +26,7 @@ namespace Britevex.Diagnostic.Schema.Params_Results
         /// </summary>
         [DataMember] public string SQLPassword { get; set; }
         [DataMember] public string ServerIp { get; set; }
+        [DataMember] public string Version { get; set; }
+        [DataMember] public bool IsUpdate { get; set; }
     }
 }

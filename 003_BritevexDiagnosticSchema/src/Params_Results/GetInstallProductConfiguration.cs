@@ -35,5 +35,25 @@ namespace Britevex.Diagnostic.Schema.Params_Results
     /// </summary>
     [DataMember]
     public short AsService { get; set; }
+    [DataMember]
+    public string IpSDK { get; set; }
+    [DataMember]
+    public string IPAdd { get; set; }
+    [DataMember]
+    public string InstanceAdd { get; set; }
+    [DataMember]
+    public string SqlUserAdd { get; set; }
+    [DataMember]
+    public string SqlPasswordAdd { get; set; }
+    [DataMember]
+    public string EngineDB { get; set; }
+    [DataMember]
+    public string InstallServiceSupportProcess { get; set; }
+    [DataMember]
+    public string SynkWithWOpen { get; set; }
+    [DataMember]
+    public string UserName { get; set; }
+    [DataMember]
+    public string OrganizationName { get; set; }
   }
 }

@@ -23,6 +23,17 @@ namespace Britevex.Diagnostic.Schema.Params_Results
     public string ProgramsPath { get; set; }
     public string SQLVersion { get; set; }
     public string SQLLanguage { get; set; }
+    public string InstallServiceSupportProcess { get; set; }
+    public string SynkWithWOpen { get; set; }
+    public string IpServerSDK { get; set; }
+    public string IpServerADD { get; set; }
+    public string InstanceADD { get; set; }
+    public string UserADD { get; set; }
+    public string PasswordADD { get; set; }
+    public string ProductADD { get; set; }
+    public string EngineDB { get; set; }
+    public string UserName { get; set; }
+    public string OrganizationName { get; set; }
     
   }
 }

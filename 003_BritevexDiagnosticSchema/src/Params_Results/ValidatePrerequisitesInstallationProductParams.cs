@@ -10,5 +10,7 @@ namespace Britevex.Diagnostic.Schema.Params_Results
     public string System { get; set; }
     public string Version { get; set; }
     public string InstallationType { get; set; }
+    public string Other { get; set; }
+    public bool IsSQLOnly { get; set; }
   }
 }

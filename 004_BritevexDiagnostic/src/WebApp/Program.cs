@@ -43,6 +43,8 @@ namespace Britevex.Diagnostic.WebApp
                         .AddNewtonsoftJson(options => options.SerializerSettings.ContractResolver = new DefaultContractResolver());
                     services.AddDistributedMemoryCache();
                     services.AddSession();
+                    // Downloads and installs the scheduled updates while the app serves requests.
+                    services.AddHostedService<UpdateServices>();
                 })
                 .Configure(app =>
                 {

@@ -7,7 +7,7 @@ using Britevex.Diagnostic.Core.Scheduler;
 using Britevex.Diagnostic.Schema;
 using Britevex.Diagnostic.Schema.Params_Results;
 using Britevex.Diagnostic.Schema.EnumLists;
-using Britevex.Diagnostic.Schema.Params_Results.GetDownloadMode;
+using static Britevex.Diagnostic.Schema.Params_Results.GetDownloadMode;
 using Britevex.Diagnostic.Tracking;
 
 using Britevex.Diagnostic.WebApp.Controllers;
@@ -38,10 +38,19 @@ namespace Britevex.Diagnostic.WebApp
     class UpdateServices : IHostedService
     {
         /// <summary>
+        /// The host awaits StartAsync before it serves requests, so the polling loop runs apart.
+        /// </summary>
+        public Task StartAsync(CancellationToken cancellationToken)
+        {
+            Task.Run(() => RunAsync(cancellationToken));
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
         /// Polling loop: each pass starts silent downloads and then runs scheduled updates, waiting
         /// six minutes (360000 ms) between passes until cancellation.
         /// </summary>
-        public async Task StartAsync(CancellationToken cancellationToken)
+        private async Task RunAsync(CancellationToken cancellationToken)
         {
             #region Assignment /*INICIALIZE*/
             // Holds the most recently scheduled time for today; it is compared with

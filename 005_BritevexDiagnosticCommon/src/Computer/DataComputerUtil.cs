@@ -5,6 +5,8 @@ using Britevex.Diagnostic.Tracking;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -67,6 +69,29 @@ namespace Britevex.Diagnostic.Common.Computer
             catch (Exception)
             {
                 return false;
+            }
+        }
+
+        /// <summary>
+        /// Comparte en la red la carpeta path con su propio nombre y regresa la ruta del recurso,
+        /// "\\EQUIPO\Carpeta"; si no se pudo compartir, false y el motivo.
+        /// </summary>
+        public static (bool, string) SharedFolder(string path)
+        {
+            string shareName = new DirectoryInfo(path).Name;
+
+            try
+            {
+                using (Process process = Process.Start(new ProcessStartInfo("net.exe", $"share \"{shareName}={path}\" /GRANT:Everyone,FULL") { UseShellExecute = false, CreateNoWindow = true }))
+                {
+                    process.WaitForExit();
+                    return process.ExitCode == 0 ? (true, $@"\\{Dns.GetHostName()}\{shareName}") : (false, $"net share terminó con el código {process.ExitCode}");
+                }
+            }
+            catch (Exception ex)
+            {
+                TrackingUtil.TrackException(new Microsoft.ApplicationInsights.DataContracts.ExceptionTelemetry { Timestamp = DateTime.Now, ProblemId = ExceptionsCatalog.ERR_GENERIC, Message = ex.Message, Exception = ex });
+                return (false, ex.Message);
             }
         }
     }

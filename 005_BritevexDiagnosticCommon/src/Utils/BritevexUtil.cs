@@ -45,6 +45,15 @@ namespace Britevex.Diagnostic.Common.Utils
             Maximized
         }
 
+        /// <summary>
+        /// Si existe una versión más nueva de un producto, y cuál.
+        /// </summary>
+        public class UpdateResult
+        {
+            public bool ExisteNuevaVersion { get; set; }
+            public string VersionNueva { get; set; }
+        }
+
         private const string PelvefenRegistryPath = "Pelvefen";
         private const string BritevexRegistryPath = @"Computación en Acción, SA CV";
 
@@ -512,7 +521,8 @@ namespace Britevex.Diagnostic.Common.Utils
         /// </summary>
         /// <param name="systemVersionId">Guid of product version</param>
         /// <param name="installerName">Installer name with extension</param>
-        public static void DownloadInstaller(Guid systemVersionId, string installerName)
+        /// <param name="throwOnError">False while more attempts follow: a failure is only logged</param>
+        public static void DownloadInstaller(Guid systemVersionId, string installerName, bool throwOnError = true)
         {
             try
             {
@@ -532,6 +542,10 @@ namespace Britevex.Diagnostic.Common.Utils
                         SeverityLevel = SeverityLevel.Information
                     });
                 }
+            }
+            catch (Exception ex) when (!throwOnError)
+            {
+                TrackingUtil.TrackException(new ExceptionTelemetry { Message = ex.Message, Exception = ex, Timestamp = DateTime.Now, SeverityLevel = SeverityLevel.Error });
             }
             catch (Exception)
             {
@@ -785,7 +799,8 @@ namespace Britevex.Diagnostic.Common.Utils
         /// Metodo para reiniciar los servicios dependientes del servidor Britevex
         /// </summary>
         /// <param name="PathCompacServidor">El path del archivo de configuración del servidor britevex</param>
-        public static void RestartServerBriteVexDependencies(string PathCompacServidor)
+        /// <param name="sqlServiceName">Servicio de la instancia SQL del servidor; sin él, el de la instancia del producto</param>
+        public static void RestartServerBriteVexDependencies(string PathCompacServidor, string sqlServiceName = null)
         {
             int timeSpanForRestart = 60000; //1 minuto de espera para RESTART
             try
@@ -802,9 +817,10 @@ namespace Britevex.Diagnostic.Common.Utils
                 // The display name follows the form "SQL Server (INSTANCE)" and is resolved to the
                 // real service name before the existence check.
                 string optional = "SQL Server (" + GetSqlInstance("") + ")";
-                if (windowsService.ServiceExists(windowsService.GetServiceName(optional)))
+                sqlServiceName = sqlServiceName ?? windowsService.GetServiceName(optional);
+                if (windowsService.ServiceExists(sqlServiceName))
                 {
-                    windowsService.RestartService(windowsService.GetServiceName(optional), timeSpanForRestart);
+                    windowsService.RestartService(sqlServiceName, timeSpanForRestart);
                 }
 
                 if (IsServerBritevexInstalledAsService(PathCompacServidor))
@@ -940,6 +956,14 @@ namespace Britevex.Diagnostic.Common.Utils
             {
                 throw exception;
             }
+        }
+
+        /// <summary>
+        /// La característica .NET Framework 3.5 de Windows está habilitada (NDP\v3.5, Install = 1).
+        /// </summary>
+        public static bool IsEnabledNetFx35()
+        {
+            return new WindowsRegistry.RegistryUtil().Read(Registry.LocalMachine, @"SOFTWARE\Microsoft\NET Framework Setup\NDP\v3.5", "Install") == "1";
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using Britevex.Diagnostic.Common.FileSystem;
 using Britevex.Diagnostic.Common.WindowsRegistry;
 using Britevex.Diagnostic.Schema;
 using Britevex.Diagnostic.Schema.Params_Results;
@@ -5,6 +6,7 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace Britevex.Diagnostic.Common.Utils
@@ -61,6 +63,30 @@ namespace Britevex.Diagnostic.Common.Utils
                 }
             }
             return apps;
+        }
+
+        /// <summary>
+        /// The installer file exists and, with compareHash, the service (CompareHash) confirms its
+        /// MD5 against the file of the same name in the blob folder it was downloaded from
+        /// (blobStorage: "sql", "sqlms", "net-framework" or the system version id).
+        /// </summary>
+        public static bool InstallerExists(string path, string blobStorage, bool compareHash)
+        {
+            if (!File.Exists(path))
+                return false;
+            if (!compareHash)
+                return true;
+
+            var param = new GetCompareHashParam { FileName = Path.GetFileName(path), Hash = path.GetMD5FileHash(), BlobStorage = blobStorage };
+            return JsonConvert.DeserializeObject<bool>(ServiceHelper.CallRestService(new CallServiceParams
+            {
+                AuthorizationHeader = string.Empty,
+                Format = Format.JSON,
+                Parameters = new object[] { param },
+                RequestUri = new Uri(ConfigUtil.Get("CompareHash")),
+                RestMethod = RestMethod.POST,
+                TransactionKey = Guid.NewGuid()
+            }));
         }
     }
 }

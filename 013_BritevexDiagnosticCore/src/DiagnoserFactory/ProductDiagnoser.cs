@@ -1,3 +1,4 @@
+using Britevex.Diagnostic.Common.Install;
 using Britevex.Diagnostic.Common.Utils;
 using Britevex.Diagnostic.Common.WindowsRegistry;
 using Britevex.Diagnostic.Core.DiagnoserFactory.Interface;
@@ -5,6 +6,7 @@ using Britevex.Diagnostic.Schema.Params_Results;
 using Microsoft.Win32;
 using System;
 using System.IO;
+using System.Net;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -141,6 +143,46 @@ namespace Britevex.Diagnostic.Core.DiagnoserFactory
                 Password = AppSetting(config, "DBPassword"),
                 IsOtherInstance = !string.Equals(server.Last(), productInstance, StringComparison.OrdinalIgnoreCase)
             };
+        }
+
+        public string GetSqlServerIp(IDiagnoser diagnoser, string optional)
+        {
+            return BritevexUtil.GetSqlInstance(optional).Split('\\')[0];
+        }
+
+        public string GetSqlInstance(IDiagnoser diagnoser, string optional)
+        {
+            return BritevexUtil.GetSqlInstance(optional);
+        }
+
+        public string GetBritevexPropertiesFilePath(IDiagnoser diagnoser, string optional)
+        {
+            return BritevexUtil.GetBritevexServerPropertiesFilePath(optional);
+        }
+
+        public string GetSqlUser(IDiagnoser diagnoser, string optional)
+        {
+            return BritevexUtil.GetSqlUser(optional);
+        }
+
+        public string GetSqlPassword(IDiagnoser diagnoser, string optional)
+        {
+            return BritevexUtil.GetSqlPassword(optional);
+        }
+
+        public string GetEmpresasPath(IDiagnoser diagnoser, string registryPath)
+        {
+            return BritevexUtil.GetEmpresasPath();
+        }
+
+        public GetSqlInstanceInfo GetNominasSQLFullInfo(string path)
+        {
+            return new GetSqlInstanceInfo() { User = BritevexUtil.GetSQLInfoNominas(path, "Usuario") };
+        }
+
+        public string GetNominasSQLDecryptedPassword(string path)
+        {
+            return EncryptDecrypt.CallDecryptAPINominas(BritevexUtil.GetSQLInfoNominas(path, "Password"), Dns.GetHostName());
         }
 
         private static string AppSetting(string configFile, string key)

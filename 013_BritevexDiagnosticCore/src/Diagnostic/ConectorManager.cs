@@ -4,7 +4,10 @@ using Britevex.Diagnostic.Schema;
 using Britevex.Diagnostic.Schema.EnumLists;
 using Britevex.Diagnostic.Schema.Params_Results;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
+using System.IO;
+using System.Net;
 using System.Text;
 
 namespace Britevex.Diagnostic.Core.Diagnostic
@@ -16,6 +19,8 @@ namespace Britevex.Diagnostic.Core.Diagnostic
     {
         private const string CartaTecnica = "carta_tecnica.html";
         private readonly UpdaterManager updaterManager;
+        private static readonly string ConectorPath = Path.Combine(Environment.GetFolderPath(Environment.Is64BitOperatingSystem
+                    ? Environment.SpecialFolder.ProgramFilesX86 : Environment.SpecialFolder.ProgramFiles), "ConectorPelvefen");
 
         public event Action<string, DiagnoserImageTypeEnum, int> OnDiagnoserSetMessage;
         public event Action<int> OnDiagnoserUpdateMessage;
@@ -23,6 +28,41 @@ namespace Britevex.Diagnostic.Core.Diagnostic
         public ConectorManager(UpdaterManager updaterManager)
         {
             this.updaterManager = updaterManager;
+        }
+
+        public ConectorManager() : this(new UpdaterManager())
+        {
+        }
+
+        /// <summary>
+        /// La versión del package.json en RemotePathConector es mayor que la del conector instalado
+        /// (sin package.json cuenta como versión 0).
+        /// </summary>
+        public bool ExistsNewVersion()
+        {
+            string remote = new WebClient().DownloadString(ConfigUtil.Get("RemotePathConector") + "/package.json");
+            string local = File.Exists(Path.Combine(ConectorPath, "package.json")) ? File.ReadAllText(Path.Combine(ConectorPath, "package.json")) : "{\"version\":\"0\"}";
+
+            return int.Parse(JObject.Parse(remote)["version"].ToString().Replace(".", "")) > int.Parse(JObject.Parse(local)["version"].ToString().Replace(".", ""));
+        }
+
+        /// <summary>
+        /// Copia la carpeta del conector a ConectorPelvefen_Respaldo, reemplazando el respaldo
+        /// anterior.
+        /// </summary>
+        public void BackUpFolder()
+        {
+            string backUp = ConectorPath + "_Respaldo";
+            if (Directory.Exists(backUp))
+            {
+                Directory.Delete(backUp, true);
+            }
+            foreach (string file in Directory.GetFiles(ConectorPath, "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(backUp, Path.GetRelativePath(ConectorPath, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
         }
 
         /// <summary>

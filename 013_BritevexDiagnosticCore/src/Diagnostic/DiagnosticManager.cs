@@ -2,7 +2,7 @@ using System;
 
 namespace Britevex.Diagnostic.Core.Diagnostic
 {
-    public class DiagnosticManager
+    public partial class DiagnosticManager
     {
         /// <summary>
         /// Los productos piden Windows 7 (6.1) o posterior.

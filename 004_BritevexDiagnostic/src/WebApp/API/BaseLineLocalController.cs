@@ -4,7 +4,6 @@ using Britevex.Diagnostic.Common.FileSystem;
 using Britevex.Diagnostic.Common.Framework;
 using Britevex.Diagnostic.Common.SQL;
 using Britevex.Diagnostic.Common.Utils;
-using Britevex.Diagnostic.Common.WebBrowser;
 using Britevex.Diagnostic.Common.WindowsRegistry;
 using Britevex.Diagnostic.Common.WindowsService;
 using Britevex.Diagnostic.Core;
@@ -17,6 +16,7 @@ using Britevex.Diagnostic.Core.Middleware.API;
 using Britevex.Diagnostic.Schema;
 using Britevex.Diagnostic.Schema.Entities;
 using Britevex.Diagnostic.Schema.Params_Results;
+using EnumLists = Britevex.Diagnostic.Schema.EnumLists;
 using Britevex.Diagnostic.Storage.Repository;
 using Britevex.Diagnostic.Tracking;
 using Britevex.Diagnostic.WebApp.API.Base;
@@ -198,10 +198,10 @@ namespace Britevex.Diagnostic.WebApp.API
                 var callServiceParams = new CallServiceParams
                 {
                     AuthorizationHeader = String.Empty,
-                    Format = Common.Format.Json,
+                    Format = Common.Format.JSON,
                     Parameters = new object[] { },
                     RequestUri = new Uri(uri),
-                    RestMethod = RestMethod.Get,
+                    RestMethod = RestMethod.GET,
                     TransactionKey = Guid.NewGuid()
                 };
 
@@ -439,20 +439,20 @@ namespace Britevex.Diagnostic.WebApp.API
                         Detail = Britevex.Diagnostic.WebApp.Properties.Resource.msgEmptyBaselineError,
                         Status = Schema.StatusType.Warning,
                     });
-                    BaseLineJsonResult baseLineJsonResult = new BaseLineJsonResult(oBaseLineJson, true);
+                    BaseLineJsonResult emptyBaseLineJsonResult = new BaseLineJsonResult(oBaseLineJson, true);
 
-                    return Ok(baseLineJsonResult);
+                    return Ok(emptyBaseLineJsonResult);
                 }
                 //SE QUITAN EL SERVIDOR DE APLIACIONES, FORMATOS DIGITALES, ADD SI EL COMPONENTES SE INSTALA POR MEDIO DE UNA ACTUALIZACIÓN
                 if (validateOnInstall && Type == DiagnosticType.Install.ToString() && !(new List<string> { "comercialstartpro", "facturaelectronica" }.Contains(System.ToLowerInvariant())))
                 {
                     /***************** Componentes i*****************/
                     string urlVersionLastComponentes = ConfigUtil.Get("GetLastVersion") + "/" + "Componentes";
-                    string responseVersionLastComponentes = JsonConvert.DeserializeObject<string>(ServiceHelper.CallRestService(urlVersionLastComponentes, Common.RestMethod.Get));
+                    string responseVersionLastComponentes = JsonConvert.DeserializeObject<string>(ServiceHelper.CallRestService(urlVersionLastComponentes, Common.RestMethod.GET));
 
                     /***************** Sdk i*****************/
                     string urlVersionLastSDK = ConfigUtil.Get("GetLastVersion") + "/" + "SDK";
-                    string responseVersionLastSDK = JsonConvert.DeserializeObject<string>(ServiceHelper.CallRestService(urlVersionLastSDK, Common.RestMethod.Get));
+                    string responseVersionLastSDK = JsonConvert.DeserializeObject<string>(ServiceHelper.CallRestService(urlVersionLastSDK, Common.RestMethod.GET));
 
                     string addVersionInstalled = InstallUtil.GetInstalledVersion("ADD");
                     string sdkVersionInstalled = InstallUtil.GetInstalledVersion("SDK");
@@ -504,7 +504,7 @@ namespace Britevex.Diagnostic.WebApp.API
                     x.Type = x.Type.Replace(EnumLists.DerivedType.WebService.ToString(), Resource.ResourceManager.GetString("typeWebService", culture));
                     x.Type = x.Type.Replace(EnumLists.DerivedType.Requirements.ToString(), Resource.ResourceManager.GetString("typeRequirements", culture));
                     x.Type = x.Type.Replace(EnumLists.DerivedType.Prerequisites.ToString(), Resource.ResourceManager.GetString("typePrerequisites", culture));
-                    x.Type = x.Type.Replace(EnumLists.DerivedType.Informacion.ToString(), Resource.ResourceManager.GetString("typeInformacion", culture));
+                    x.Type = x.Type.Replace(EnumLists.DerivedType.Information.ToString(), Resource.ResourceManager.GetString("typeInformacion", culture));
                     x.Type = x.Type.Replace(EnumLists.DerivedType.Protocol.ToString(), Resource.ResourceManager.GetString("typeProtocol", culture));
                 });
 
@@ -751,16 +751,16 @@ namespace Britevex.Diagnostic.WebApp.API
                 if (string.IsNullOrEmpty(version)) version = InstallUtil.GetInstalledVersion(system);
 
                 string urlVersionLast = ConfigUtil.Get("GetSystemVersionId") + system.ToLower() + "/" + version + "/" + DiagnosticType.Install.ToString();
-                string response2 = ServiceHelper.CallRestService(urlVersionLast, Common.RestMethod.Get);
+                string response2 = ServiceHelper.CallRestService(urlVersionLast, Common.RestMethod.GET);
                 var idVersion = JsonConvert.DeserializeObject<Guid>(response2);
 
-                baseLineLocalManager.DownloadLocalUpdates(Guid.NewGuid(), system, version, DiagnosticType.Install);
+                baseLineLocalManager.DownloadLocalUpdates(idVersion, system, version, DiagnosticType.Install);
                 response.success = true;
             }
             catch (Exception ex)
             {
                 response.success = false;
-                response.messages.Add(new ResponseMessage { type = MessageType.error, message = ex.Message });
+                response.messages.Add(new ResponseMessage { type = MessageType.Error, message = ex.Message });
             }
 
             return response;
@@ -797,6 +797,33 @@ namespace Britevex.Diagnostic.WebApp.API
                 Guid tracking = TrackingUtil.TrackException(new ExceptionTelemetry { Timestamp = DateTime.Now, ProblemId = ExceptionsCatalog.ERR_INSTALL_NET_FRAMEWORK, Message = ExceptionsCatalog.getErrorCodeMessage(ExceptionsCatalog.ERR_INSTALL_NET_FRAMEWORK), Exception = ex, SeverityLevel = SeverityLevel.Error });
             }
             return StatusCode(409, false);
+        }
+
+        /// <summary>
+        /// Instala el framework que descargó DownloadNetFrameworkForUpdater.
+        /// </summary>
+        [HttpGet, Route("InstallNetFrameworkForUpdater")]
+        public ActionResult InstallNetFrameworkForUpdater()
+        {
+            return InstallNetFrameworkForNoProduct("", "", "", netFrameworkUpdaterFileName);
+        }
+
+        /// <summary>
+        /// Abre el actualizador que InstallUpdater registra al iniciar Windows.
+        /// </summary>
+        [HttpGet, Route("OpenUpdater")]
+        public ActionResult OpenUpdater()
+        {
+            try
+            {
+                Process.Start(System.IO.Path.Combine(BritevexUtil.GetPelvefenBasePath(), "Notifier", "Britevex.Diagnostic.Notification.exe"));
+                return Json(true);
+            }
+            catch (Exception ex)
+            {
+                Guid tracking = TrackingUtil.TrackException(new ExceptionTelemetry { Timestamp = DateTime.Now, ProblemId = ExceptionsCatalog.ERR_GENERIC, Message = ex.Message, Exception = ex, SeverityLevel = SeverityLevel.Error });
+                return StatusCode(409, false);
+            }
         }
 
         [HttpPost, Route("InstallNetFrameworkForNoProduct/{Product}/{Version}/{InstallType}/{InstallerName}")]
@@ -859,11 +886,11 @@ namespace Britevex.Diagnostic.WebApp.API
             {
                 var installerName = baseLineLocalManager.SqlInstallerName(param.SQLVersion, param.SQLLanguage).ToUpper();
 
-                var _windowsVersion = InstallUtil.GetWindowsVersion();
+                var _windowsVersion = InstallUtilLite.GetWindowsVersion();
                 GetInstallationResult sqlResult = new GetInstallationResult();
 
                 string urlVersionLast = GetSystemVersionId + param.ProductName.ToLower() + "/" + param.ProductVersion + "/" + param.InstallType.ToLower();
-                string response2 = ServiceHelper.CallRestService(urlVersionLast, Common.RestMethod.Get);
+                string response2 = ServiceHelper.CallRestService(urlVersionLast, Common.RestMethod.GET);
                 var idVersion = JsonConvert.DeserializeObject<Guid>(response2);
 
                 var path = Path.Combine(prog, UpdatesPath, installerName);
@@ -1481,7 +1508,7 @@ namespace Britevex.Diagnostic.WebApp.API
                 if (new List<string> { "Componentes", "SDK" }.Any(System.Contains))
                 {
                     string urlVersion = ConfigUtil.Get("GetSystemVersionId") + System + "/" + Version + "/NoProducto";
-                    string response = ServiceHelper.CallRestService(urlVersion, Common.RestMethod.Get);
+                    string response = ServiceHelper.CallRestService(urlVersion, Common.RestMethod.GET);
                     systemVersionId = JsonConvert.DeserializeObject<Guid>(response);
                 }
 
@@ -1529,7 +1556,7 @@ namespace Britevex.Diagnostic.WebApp.API
             if (new List<string> { "Componentes", "SDK" }.Any(Product.Contains))
             {
                 string urlVersion = ConfigUtil.Get("GetSystemVersionId") + Product + "/" + Version + "/NoProducto";
-                string response = ServiceHelper.CallRestService(urlVersion, Common.RestMethod.Get);
+                string response = ServiceHelper.CallRestService(urlVersion, Common.RestMethod.GET);
                 var idVersion = JsonConvert.DeserializeObject<Guid>(response);
                 systemVersionId = idVersion;
             }
@@ -1743,11 +1770,11 @@ namespace Britevex.Diagnostic.WebApp.API
             try
             {
                 string urlVersionLast = ConfigUtil.Get("GetLastVersion") + "/" + System;
-                string responseVersionLast = ServiceHelper.CallRestService(urlVersionLast, Common.RestMethod.Get);
+                string responseVersionLast = ServiceHelper.CallRestService(urlVersionLast, Common.RestMethod.GET);
                 var versionLast = JsonConvert.DeserializeObject<string>(responseVersionLast);
 
-                string urlSql = ConfigUtil.Get("GetRecommendedSQL") + InstallUtil.GetWindowsVersion() + "/" + DiagnosticType.Update.ToString() + "/" + System + "/" + versionLast;
-                string responseSql = ServiceHelper.CallRestService(urlSql, Common.RestMethod.Get);
+                string urlSql = ConfigUtil.Get("GetRecommendedSQL") + InstallUtilLite.GetWindowsVersion() + "/" + DiagnosticType.Update.ToString() + "/" + System + "/" + versionLast;
+                string responseSql = ServiceHelper.CallRestService(urlSql, Common.RestMethod.GET);
                 var gettedSQL = JsonConvert.DeserializeObject<SqlVersion>(responseSql);
                 baseLineSql = baseLineLocalManager.SqlVersions(System, versionLast);
                 baseLineSql = baseLineSql.OrderByDescending(x => x.Name).ToList();

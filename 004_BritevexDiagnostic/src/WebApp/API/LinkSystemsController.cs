@@ -71,7 +71,7 @@ namespace Britevex.Diagnostic.WebApp.API
             Response<string> response = new Response<string>();
             RequestParams requestParams = new RequestParams
             {
-                method = RequestMethods.GET,
+                method = RequestMethods.POST,
                 contentType = "application/json",
                 url = $"{Request.Scheme}://{Request.Host}{Request.PathBase}/api/BaseLineLocal/CheckPassword/" + parameters.Password
             };
@@ -147,7 +147,7 @@ namespace Britevex.Diagnostic.WebApp.API
             Response<string> response = new Response<string>();
             RequestParams requestParams = new RequestParams
             {
-                method = RequestMethods.GET,
+                method = RequestMethods.POST,
                 contentType = "application/json",
                 url = $"{Request.Scheme}://{Request.Host}{Request.PathBase}/api/BaseLineLocal/ValidatePrerequisitesInstallationProduct/"
             };
@@ -226,7 +226,7 @@ namespace Britevex.Diagnostic.WebApp.API
         [HttpPost("[action]")]
         public IActionResult DiagnosticProcess([FromBody] InstallProcessParams parameters)
         {
-            BaseLineLocalController baseLineLocalController = new BaseLineLocalController();
+            BaseLineLocalController baseLineLocalController = new BaseLineLocalController { ControllerContext = ControllerContext };
             var result = baseLineLocalController.JsonInit(parameters.Product, parameters.Version, parameters.InstallationType, parameters.ProductType, true, true);
             var text = JsonConvert.SerializeObject(result);
             return Ok(text);
@@ -382,11 +382,11 @@ namespace Britevex.Diagnostic.WebApp.API
             catch
             {
                 response.success = false;
-                response.data = MessageType.Warning.ToString();
+                response.data = MessageType.warring.ToString();
                 response.messages.Add(new ResponseMessage
                 {
-                    type = MessageType.Warning,
-                    message = string.Format(Resource.msgServerValidationUnidentifiedError)
+                    type = MessageType.warring,
+                    message = string.Format(Resource.msgServerValidationUnidentifiedError, gettedServerIp)
                 });
 
                 return Ok(response);
@@ -409,7 +409,7 @@ namespace Britevex.Diagnostic.WebApp.API
             CallServiceParams callServiceParams = new CallServiceParams()
             {
                 AuthorizationHeader = string.Empty,
-                Format = Format.Json,
+                Format = Format.JSON,
                 Parameters = new object[0],
                 RequestUri = new Uri(updateServiceFormat),
                 RestMethod = RestMethod.GET,
@@ -433,10 +433,10 @@ namespace Britevex.Diagnostic.WebApp.API
             {
                 var unidentifiedErrorText = "Ocurrio un error al validar si se encuentra instalado el service pack en el servidor.";
                 response.success = false;
-                response.data = MessageType.Warning.ToString();
+                response.data = MessageType.warring.ToString();
                 response.messages.Add(new ResponseMessage
                 {
-                    type = MessageType.Warning,
+                    type = MessageType.warring,
                     message = unidentifiedErrorText
                 });
 
@@ -447,7 +447,7 @@ namespace Britevex.Diagnostic.WebApp.API
             {
                 response.success = false;
                 var unidentifiedErrorText = "Ocurrio un error al validar si se encuentra instalado el service pack en el servidor.";
-                response.data = MessageType.Warning.ToString();
+                response.data = MessageType.warring.ToString();
                 response.messages.Add(new ResponseMessage
                 {
                     type = MessageType.Error,
@@ -502,6 +502,7 @@ namespace Britevex.Diagnostic.WebApp.API
         /// <summary>
         /// Process to update individual service pack
         /// </summary>
+        [NonAction]
         public Response<bool> UpdateServicePackProcessAsync(string productName, string productVersion, int userId = 0, bool IsUpdate = true)
         {
             Response<bool> response = new Response<bool>();
@@ -712,6 +713,7 @@ namespace Britevex.Diagnostic.WebApp.API
             return response;
         }
 
+        [NonAction]
         public void message(string msg,int userId)
         {
             TrackingUtil.TrackTrace(new TraceTelemetry()
@@ -729,6 +731,7 @@ namespace Britevex.Diagnostic.WebApp.API
         /// <summary>
         /// Process to update individual product
         /// </summary>
+        [NonAction]
         public Response<bool> UpdateProcessAsync(string product, string InstallServiceSupportProcess = "0", string SynkWithWOpen = "0", int userId = 0)
         {
             Response<bool> response = new Response<bool>();
@@ -1363,7 +1366,7 @@ namespace Britevex.Diagnostic.WebApp.API
                 var downloadResult = baseLineLocalController.DownloadNetFwInstallerForNoProduct(
                     parameters.Product,
                     "12.1.1",
-                    DiagnoserType.NoProducto.ToString(),
+                    DiagnosticType.NoProducto.ToString(),
                     parameters.Version);
 
                 if (!(downloadResult is JsonResult))
@@ -1397,7 +1400,7 @@ namespace Britevex.Diagnostic.WebApp.API
             var result = baseLineLocalController.InstallNetFrameworkForNoProduct(
                 parameters.Product,
                 "12.1.1",
-                DiagnoserType.NoProducto.ToString(),
+                DiagnosticType.NoProducto.ToString(),
                 parameters.Version);
 
             if (!(result is JsonResult))
@@ -1692,14 +1695,14 @@ namespace Britevex.Diagnostic.WebApp.API
                                 try
                                 {
                                     IDiagnoser diagnoser = new Core.DiagnoserFactory.DiagnoserFactory().GetDiagnoser(installedProduct.Product);
-                                    string PropertiesFolder = installedProduct.Product.ToLower() == SpecialProducts.Comercial.ToString().ToLowerInvariant() ? installedProduct.InstallType.ToLowerInvariant() == AditionalInstallTypes.Terminal.ToString().ToLowerInvariant() ? installedProduct.InstallType : AditionalInstallTypes.Servidor.ToString() : string.Empty;
-                                    string optional = installedProduct.Product.ToLowerInvariant() == SpecialProducts.Comercial.ToString().ToLowerInvariant() ? @"Reporteador i\Servidor" : AditionalInstallTypes.Servidor.ToString();
+                                    string PropertiesFolder = installedProduct.Product.ToLower() == SpecialProducts.Comercial.ToString().ToLowerInvariant() ? installedProduct.InstallType.ToLowerInvariant() == InstallationType.Terminal.ToString().ToLowerInvariant() ? installedProduct.InstallType : InstallationType.Servidor.ToString() : string.Empty;
+                                    string optional = installedProduct.Product.ToLowerInvariant() == SpecialProducts.Comercial.ToString().ToLowerInvariant() ? @"Reporteador i\Servidor" : InstallationType.Servidor.ToString();
                                     string EmpresasPath = installedProduct.Product.ToLowerInvariant() == SpecialProducts.Nominas.ToString().ToLowerInvariant() ? diagnoser.GetEmpresasPath(diagnoser, diagnoser.GetRegistryPath()) : string.Empty;
                                     GetSqlInstanceInfo SQLInfo = installedProduct.Product.ToLowerInvariant() == SpecialProducts.Nominas.ToString().ToLowerInvariant() ? diagnoser.GetNominasSQLFullInfo(EmpresasPath) : new GetSqlInstanceInfo();
                                     GetBDDataParam data = diagnoser.DBDataStartPro();
 
                                     parameters.User = installedProduct.Product.ToLowerInvariant() == SpecialProducts.Nominas.ToString().ToLowerInvariant() ? SQLInfo.User : installedProduct.Product.ToLowerInvariant() == SpecialProducts.ComercialStartPro.ToString().ToLowerInvariant() ? data.User : diagnoser.GetSqlUser(diagnoser, optional);
-                                    parameters.Password = installedProduct.Product.ToLowerInvariant() == SpecialProducts.Nominas.ToString().ToLowerInvariant() ? diagnoser.GetNominasSQLDecryptedPassword(EmpresasPath) : installedProduct.Product.ToLowerInvariant() == SpecialProducts.ComercialStartPro.ToString().ToLowerInvariant() ? EncryptDecrypt.CallDecryptAPIComercialSP(data.Password, System.Net.Dns.GetHostName()) : diagnoser.GetSqlPassword(diagnoser, optional); //Get old Password
+                                    parameters.Password = installedProduct.Product.ToLowerInvariant() == SpecialProducts.Nominas.ToString().ToLowerInvariant() ? diagnoser.GetNominasSQLDecryptedPassword(EmpresasPath) : installedProduct.Product.ToLowerInvariant() == SpecialProducts.ComercialStartPro.ToString().ToLowerInvariant() ? EncryptDecrypt.CallDecryptAPIComercial(data.Password, System.Net.Dns.GetHostName()) : diagnoser.GetSqlPassword(diagnoser, optional); //Get old Password
                                     break;
                                 }
                                 catch (Exception e)
@@ -1724,7 +1727,7 @@ namespace Britevex.Diagnostic.WebApp.API
                     }
                 }
 
-                if (parameters.PasswordADD == "*****Aa1" && parameters.InstallationType.ToLowerInvariant() != AditionalInstallTypes.Terminal.ToString().ToLowerInvariant())
+                if (parameters.PasswordADD == "*****Aa1" && parameters.InstallationType.ToLowerInvariant() != InstallationType.Terminal.ToString().ToLowerInvariant())
                 {
                     IDiagnoser diagnoserADD = new Core.DiagnoserFactory.DiagnoserFactory().GetDiagnoser(parameters.ProductADD);
                     GetADDSQLData addData = diagnoserADD.CurrentDataADDSaciFile(diagnoserADD);
@@ -1754,7 +1757,7 @@ namespace Britevex.Diagnostic.WebApp.API
 
                         Response<string> ValidateSKDRemoteLocation = (Response<string>)((OkObjectResult)ValidateSKDRemoteLocationActionResult).Value;
                         if (!ValidateSKDRemoteLocation.success &&
-                            ValidateSKDRemoteLocation.messages[0].message != string.Format(Resource.msgServerValidationError, parameters.IpServerSDK))
+                            ValidateSKDRemoteLocation.messages[0].message != string.Format(Resource.msgServerValidationError, parameters.IpServerSDK, $"http://{parameters.IpServerSDK}:5000/Diagnosticador/GetSystemProductVersion"))
                         {
                             response.success = false;
                             response.messages.AddRange(ValidateSKDRemoteLocation.messages);
@@ -1775,7 +1778,7 @@ namespace Britevex.Diagnostic.WebApp.API
                     }
                 }
 
-                if (!string.IsNullOrEmpty(parameters.IpServerADD) && parameters.InstallationType.ToLowerInvariant() != AditionalInstallTypes.Terminal.ToString().ToLowerInvariant())
+                if (!string.IsNullOrEmpty(parameters.IpServerADD) && parameters.InstallationType.ToLowerInvariant() != InstallationType.Terminal.ToString().ToLowerInvariant())
                 {
                     BaseLineLocalManager baseLineLocalManager = new BaseLineLocalManager();
                     bool checkSQLConnection = baseLineLocalManager.CheckSQLConnection(parameters.IpServerADD, parameters.InstanceADD, parameters.UserADD, parameters.PasswordADD, parameters.Product, parameters.Data == "true", parameters.InstallationType, false);
@@ -1807,7 +1810,7 @@ namespace Britevex.Diagnostic.WebApp.API
                 {
                     System = parameters.Product,
                     Version = parameters.Version,
-                    DiagnosticType = DiagnoserType.NoProducto.ToString(),
+                    DiagnosticType = DiagnosticType.NoProducto.ToString(),
                     ProgramsPath = parameters.ProgramsPath,
                     EmpresasPath = parameters.EmpresasPath,
                     SqlUser = parameters.User,
@@ -1846,7 +1849,7 @@ namespace Britevex.Diagnostic.WebApp.API
                     parametersInstallation.IpSDK = parameters.IpServerSDK;
                 }
 
-                if (!string.IsNullOrEmpty(parameters.IpServerADD) && parameters.InstallationType.ToLowerInvariant() != AditionalInstallTypes.Terminal.ToString().ToLowerInvariant())
+                if (!string.IsNullOrEmpty(parameters.IpServerADD) && parameters.InstallationType.ToLowerInvariant() != InstallationType.Terminal.ToString().ToLowerInvariant())
                 {
                     parametersInstallation.IPAdd = parameters.IpServerADD;
                     parametersInstallation.InstanceAdd = parameters.InstanceADD;
@@ -2119,7 +2122,7 @@ namespace Britevex.Diagnostic.WebApp.API
                 object downloadInstaller = parameters.Product == "NET FRAMEWORK" ? baseLineLocalController.DownloadNetFwInstallerForNoProduct(
                                                                                                                 parameters.Product,
                                                                                                                 "12.1.1",
-                                                                                                                DiagnoserType.NoProducto.ToString(),
+                                                                                                                DiagnosticType.NoProducto.ToString(),
                                                                                                                 parameters.Version) :
                                                 parameters.Product == "SQL SERVER" ? baseLineLocalController.DownloadSQLInstallerForNoProduct(
                                                                                                                     parameters.Product,
@@ -2198,11 +2201,11 @@ namespace Britevex.Diagnostic.WebApp.API
             if (!searchProducts.success)
             {
                 response.success = false;
-                response.data = MessageType.Warning.ToString();
+                response.data = MessageType.warring.ToString();
                 response.messages.Add(new ResponseMessage
                 {
-                    type = MessageType.Warning,
-                    message = string.Format(Resource.msgServerValidationError, parameters.ip)
+                    type = MessageType.warring,
+                    message = string.Format(Resource.msgServerValidationError, parameters.ip, requestParams.url)
                 });
 
                 return Ok(response);
@@ -2232,7 +2235,7 @@ namespace Britevex.Diagnostic.WebApp.API
                             return Ok(response);
                         }
 
-                        if (item.InstallType.ToLower() != AditionalInstallTypes.Servidor.ToString().ToLower())
+                        if (item.InstallType.ToLower() != InstallationType.Servidor.ToString().ToLower())
                         {
                             response.success = false;
                             response.data = MessageType.Error.ToString();
@@ -2307,7 +2310,7 @@ namespace Britevex.Diagnostic.WebApp.API
                     response.messages.Add(new ResponseMessage
                     {
                         type = MessageType.Error,
-                        message = string.Format(Resource.msgServerValidationProductError, parameters.product_title)
+                        message = string.Format(Resource.msgServerValidationProductError, parameters.product_title, string.Empty, parameters.ip)
                     });
 
                     return Ok(response);
@@ -2318,11 +2321,11 @@ namespace Britevex.Diagnostic.WebApp.API
             catch
             {
                 response.success = false;
-                response.data = MessageType.Warning.ToString();
+                response.data = MessageType.warring.ToString();
                 response.messages.Add(new ResponseMessage
                 {
-                    type = MessageType.Warning,
-                    message = string.Format(Resource.msgServerValidationUnidentifiedError)
+                    type = MessageType.warring,
+                    message = string.Format(Resource.msgServerValidationUnidentifiedError, parameters.ip)
                 });
 
                 return Ok(response);

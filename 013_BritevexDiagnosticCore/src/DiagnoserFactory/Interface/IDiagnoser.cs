@@ -44,5 +44,29 @@ namespace Britevex.Diagnostic.Core.DiagnoserFactory.Interface
         /// Conexión SQL del ADD según la configuración del Servidor de Aplicaciones.
         /// </summary>
         GetADDSQLData CurrentDataADDSaciFile(IDiagnoser diagnoser);
+
+        /// <summary>
+        /// Equipo de la instancia SQL del archivo .properties de la subcarpeta optional.
+        /// </summary>
+        string GetSqlServerIp(IDiagnoser diagnoser, string optional);
+        /// <summary>
+        /// Instancia SQL ("EQUIPO\INSTANCIA") y archivo .properties de la carpeta del producto
+        /// (optional: "Servidor" para la del servidor).
+        /// </summary>
+        string GetSqlInstance(IDiagnoser diagnoser, string optional);
+        string GetBritevexPropertiesFilePath(IDiagnoser diagnoser, string optional);
+
+        string GetSqlUser(IDiagnoser diagnoser, string optional);
+
+        string GetSqlPassword(IDiagnoser diagnoser, string optional);
+
+        string GetEmpresasPath(IDiagnoser diagnoser, string registryPath);
+
+        /// <summary>
+        /// Usuario SQL del BriteVexNOMINAS.properties de la carpeta dada.
+        /// </summary>
+        GetSqlInstanceInfo GetNominasSQLFullInfo(string path);
+
+        string GetNominasSQLDecryptedPassword(string path);
     }
 }

@@ -1,0 +1,170 @@
+using Britevex.Diagnostic.WebApp.Properties;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc.Testing;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Britevex.Diagnostic.WebApp.Tests
+{
+    /// <summary>
+    /// SQL checks, downloads and installs, download settings, end-user data and schedules of
+    /// api/BaseLineLocal and Scheduler, with the BriteVexCloud replacement on the port of the app's
+    /// appsettings.json (5080) and the pelvefen folder the installer creates.
+    /// </summary>
+    [CollectionDefinition("InstallTests", DisableParallelization = true)]
+    public class InstallTestsCollection
+    {
+    }
+
+    /// <remarks>
+    /// Runs apart from the other classes, which start and stop their own replacement on the same
+    /// port.
+    /// </remarks>
+    [Collection("InstallTests")]
+    public class InstallTests : IClassFixture<InstallTests.Cloud>, IClassFixture<WebApplicationFactory<Program>>
+    {
+        public class Cloud : IDisposable
+        {
+            private readonly Process _process;
+
+            public Cloud()
+            {
+                Directory.CreateDirectory("pelvefen");
+                if (Answers())
+                    return;
+                string stub = AppContext.BaseDirectory.Replace(Path.Combine("tests", "Britevex.Diagnostic.WebApp.Tests"), Path.Combine("stubs", "BriteVexCloud"));
+                _process = Process.Start(new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", "BriteVexCloud.dll --urls http://127.0.0.1:5080") { WorkingDirectory = stub, RedirectStandardOutput = true });
+                for (int i = 0; i < 100 && !Answers(); i++)
+                    Thread.Sleep(200);
+            }
+
+            private static bool Answers()
+            {
+                try
+                {
+                    using (var client = new TcpClient("127.0.0.1", 5080))
+                        return true;
+                }
+                catch (SocketException)
+                {
+                    return false;
+                }
+            }
+
+            public void Dispose()
+            {
+                _process?.Kill(true);
+                _process?.Dispose();
+            }
+        }
+
+        private readonly WebApplicationFactory<Program> _factory;
+
+        public InstallTests(Cloud cloud, WebApplicationFactory<Program> factory)
+        {
+            _factory = factory;
+        }
+
+        private async Task<(int status, string body)> Send(string method, string path, string json = null)
+        {
+            HttpContext context = await _factory.Server.SendAsync(c =>
+            {
+                c.Request.Method = method;
+                c.Request.Path = path.Split('?')[0];
+                c.Request.QueryString = new QueryString(path.Contains('?') ? path.Substring(path.IndexOf('?')) : "");
+                c.Connection.RemoteIpAddress = IPAddress.Loopback;
+                c.Connection.LocalIpAddress = IPAddress.Loopback;
+                c.Request.ContentType = "application/json";
+                c.Request.Body = new MemoryStream(Encoding.UTF8.GetBytes(json ?? ""));
+            });
+            return (context.Response.StatusCode, new StreamReader(context.Response.Body).ReadToEnd());
+        }
+
+        [Fact]
+        public async Task SqlPasswordMustFollowThePolicyAndHaveNoBreakingCharacters()
+        {
+            Assert.Equal((200, "false"), await Send("POST", "/api/BaseLineLocal/CheckPassword/abc12345/"));
+            Assert.Equal((200, "true"), await Send("POST", "/api/BaseLineLocal/CheckPassword/Abc12345x/"));
+            Assert.Equal((200, "false"), await Send("POST", "/api/BaseLineLocal/ValidCharacterInPassword", "\"Abc 12345x\""));
+        }
+
+        [Fact]
+        public async Task ProductInstallerArrivesFromTheServiceAndIsCheckedByItsHash()
+        {
+            string installer = Path.Combine(@"DescargasPelvefen\Actualizaciones", "contabilidad", "14-1-0", "cti_contabilidad_1410.zip");
+            if (File.Exists(installer))
+                File.Delete(installer);
+
+            Assert.Equal(200, (await Send("POST", "/api/BaseLineLocal/DownloadProductInstaller/contabilidad/14.1.0/Servidor")).status);
+            Assert.Contains("\"data\":true", (await Send("GET", "/api/BaseLineLocal/ExistsInstaller?System=contabilidad&Version=14.1.0")).body);
+            Assert.Equal("true", (await Send("POST", "/api/BaseLineLocal/CheckInstaller/Contabilidad/14.1.0")).body);
+
+            File.AppendAllText(installer, "x");
+            Assert.Equal("false", (await Send("POST", "/api/BaseLineLocal/CheckInstaller/Contabilidad/14.1.0")).body);
+        }
+
+        [Fact]
+        public async Task NetFrameworkRedistributableArrivesFromTheService()
+        {
+            string installer = Path.Combine(@"DescargasPelvefen\Actualizaciones", "NET FRAMEWORK 4.6.1.EXE");
+            if (File.Exists(installer))
+                File.Delete(installer);
+
+            Assert.Equal(200, (await Send("POST", "/api/BaseLineLocal/DownloadNetFwInstallerForNoProduct/Nominas/13.5.0/Servidor/NET FRAMEWORK 4.6.1.EXE")).status);
+            Assert.Equal("true", (await Send("POST", "/api/BaseLineLocal/CheckNetFwInstallerForNoProduct/NET FRAMEWORK 4.6.1.EXE")).body);
+        }
+
+        [Fact]
+        public async Task UnknownSystemHasNoInstaller()
+        {
+            var (status, body) = await Send("POST", "/api/BaseLineLocal/InstallProduct", "{\"System\":\"Desconocido\",\"Version\":\"1.0.0\",\"InstallProduct\":[]}");
+
+            Assert.Equal((409, Resource.msgProductInstallationFail), (status, body));
+        }
+
+        [Fact]
+        public async Task DownloadSettingAndScheduleAreSavedAndReadBack()
+        {
+            await Send("POST", "/api/BaseLineLocal/SaveDownloadSettings", "{\"Installed\":0,\"DownloadMode\":\"automatica\",\"Product\":\"Bancos\"}");
+            Assert.Contains("{\"Installed\":0,\"DownloadMode\":\"automatica\",\"Product\":\"Bancos\"}", (await Send("GET", "/api/BaseLineLocal/GetDownloadMode/")).body);
+
+            string system = Guid.NewGuid().ToString();
+            await Send("POST", "/Scheduler/SaveScheduler", "{\"System\":\"" + system + "\",\"ITimeMie\":\"08:30\",\"IActiveMie\":true}");
+            string scheduler = (await Send("GET", "/Scheduler/GetScheduler?system=" + system)).body;
+
+            Assert.Contains("{\"Action\":2,\"Day\":3,\"Hour\":\"08:30\",\"SystemId\":\"" + system + "\"", scheduler);
+            Assert.Matches("\"Action\":2,\"Day\":3,[^}]*\"Active\":true", scheduler);
+        }
+
+        [Fact]
+        public async Task EndUserDataIsStoredByTheService()
+        {
+            string computer = Guid.NewGuid().ToString();
+            Assert.Equal("true", (await Send("POST", "/api/BaseLineLocal/SaveEndUserDatas", "{\"AllData\":{\"ComputerID\":\"" + computer + "\",\"Nombre\":\"Cliente\",\"RFC\":\"PRU010101AB1\",\"CP\":\"06700\"}}")).body);
+
+            using (var client = new HttpClient())
+                Assert.Contains(":\"Cliente\"", await client.GetStringAsync("http://127.0.0.1:5080/api/GetEndUserDatas/" + computer));
+        }
+
+        [Fact]
+        public async Task DisplayLanguageMustBeAKnownCulture()
+        {
+            Assert.Equal(500, (await Send("GET", "/api/BaseLineLocal/ChangeDisplayLanguage/xx-Nowhere")).status);
+            Assert.Equal((200, "\"es-MX\""), await Send("GET", "/api/BaseLineLocal/ChangeDisplayLanguage/es-MX"));
+        }
+
+        [Fact]
+        public async Task ConnectorWithoutLocalPackageHasANewVersion()
+        {
+            Assert.Equal((200, "true"), await Send("GET", "/api/BaseLineLocal/ExistsNewConectorVersion"));
+        }
+    }
+}
