@@ -15,7 +15,8 @@ namespace Britevex.Diagnostic.WebApp.Tests
     /// BriteVexCloud catalogue. The baseline's files live under %ProgramFiles(x86)%, pointed here at
     /// a temporary folder.
     /// </summary>
-    public class DiagnosisTests : IClassFixture<InstallTests.Cloud>, IClassFixture<WebApplicationFactory<Program>>, IDisposable
+    [Collection("Cloud")]
+    public class DiagnosisTests : IClassFixture<WebApplicationFactory<Program>>, IDisposable
     {
         private const string Blobs = "stubs/BriteVexCloud/catalogue/blobs/82f9be81-340a-4ff2-9d10-dd966c605b6f/";
         private const string Product = "/api/BaseLineLocal/JsonInit?System=Contabilidad&Version=14.2.1&InstallType=Local&Type=";
@@ -24,8 +25,9 @@ namespace Britevex.Diagnostic.WebApp.Tests
         private readonly string _productFolder;
         private string _cookie;
 
-        public DiagnosisTests(InstallTests.Cloud cloud, WebApplicationFactory<Program> factory)
+        public DiagnosisTests(CloudFixture cloud, WebApplicationFactory<Program> factory)
         {
+            cloud.Start();
             _factory = factory;
             Environment.SetEnvironmentVariable("ProgramFiles(x86)", _programFiles);
             // The baseline's folder keeps its backslashes: under .NET here they are part of a name.

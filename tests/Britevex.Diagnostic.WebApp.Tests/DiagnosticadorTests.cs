@@ -4,14 +4,11 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Newtonsoft.Json.Linq;
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Runtime.InteropServices;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -23,52 +20,17 @@ namespace Britevex.Diagnostic.WebApp.Tests
     /// with the solution) runs on the address appsettings.json names only inside the tests that
     /// start it; otherwise nothing answers there.
     /// </summary>
+    [Collection("Cloud")]
     public class DiagnosticadorTests : IClassFixture<WebApplicationFactory<Program>>
     {
         private readonly WebApplicationFactory<Program> _factory;
+        private readonly CloudFixture _cloud;
 
-        public DiagnosticadorTests(WebApplicationFactory<Program> factory)
+        public DiagnosticadorTests(WebApplicationFactory<Program> factory, CloudFixture cloud)
         {
             _factory = factory;
-        }
-
-        private sealed class Cloud : IDisposable
-        {
-            private readonly Process _process;
-
-            public Cloud()
-            {
-                DirectoryInfo tfm = new DirectoryInfo(AppContext.BaseDirectory);
-                string dir = Path.Combine(tfm.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "BriteVexCloud", "bin", tfm.Parent.Name, tfm.Name);
-                _process = Process.Start(new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", "BriteVexCloud.dll --urls http://127.0.0.1:5080")
-                {
-                    WorkingDirectory = dir,
-                    RedirectStandardOutput = true
-                });
-                using (HttpClient client = new HttpClient())
-                {
-                    for (int i = 0; i < 100; i++)
-                    {
-                        try
-                        {
-                            client.GetAsync("http://127.0.0.1:5080/blobs/").Result.Dispose();
-                            return;
-                        }
-                        catch (AggregateException)
-                        {
-                            Thread.Sleep(200);
-                        }
-                    }
-                }
-                throw new Exception("BriteVexCloud did not start");
-            }
-
-            public void Dispose()
-            {
-                _process.Kill(true);
-                _process.WaitForExit();
-                _process.Dispose();
-            }
+            _cloud = cloud;
+            _cloud.Stop();
         }
 
         private async Task<(int status, string body)> Send(string method, string path, string json = null)
@@ -127,7 +89,7 @@ namespace Britevex.Diagnostic.WebApp.Tests
         public async Task InternetStatusFollowsTheRemoteService()
         {
             Assert.Equal("No", (string)await Get("/Diagnosticador/GetInternetConnectionStatus"));
-            using (new Cloud())
+            using (_cloud.Start())
             {
                 Assert.Equal("Si", (string)await Get("/Diagnosticador/GetInternetConnectionStatus"));
             }
@@ -149,7 +111,7 @@ namespace Britevex.Diagnostic.WebApp.Tests
         public async Task AllVersionsComeNewestFirstFromTheService()
         {
             Assert.Empty(await Get("/Diagnosticador/GetAllVersion?Type=Update"));
-            using (new Cloud())
+            using (_cloud.Start())
             {
                 JToken versions = await Get("/Diagnosticador/GetAllVersion?Type=Update");
 
@@ -185,7 +147,7 @@ namespace Britevex.Diagnostic.WebApp.Tests
         [Fact]
         public async Task EndUserDataAndPostalCodesComeFromTheService()
         {
-            using (new Cloud())
+            using (_cloud.Start())
             {
                 JToken byEmail = await Get("/Diagnosticador/GetEndUserDataWithEmail?email=contacto@papeleria-esperanza.example&ID=");
                 JToken cp = await Get("/Diagnosticador/GetCPDatas?Codigo=06700");
@@ -219,7 +181,7 @@ namespace Britevex.Diagnostic.WebApp.Tests
             Assert.Empty(await Get("/Actualizador/GetProductVersions?type="));
             Assert.Equal(500, (await Send("POST", "/Actualizador/DownloadUpdate", "{\"UpdateResult\":[" + update + "]}")).status);
 
-            using (new Cloud())
+            using (_cloud.Start())
             {
                 Assert.Equal((200, "\"La actualización 14.1.0 de Contabilidad no se ha descargado.\""), await Send("POST", "/Actualizador/Diagnose", update));
                 Assert.Equal((200, "\"Ok\""), await Send("POST", "/Actualizador/DownloadUpdate", "{\"UpdateResult\":[" + update + "]}"));

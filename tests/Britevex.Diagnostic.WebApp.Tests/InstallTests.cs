@@ -2,13 +2,11 @@ using Britevex.Diagnostic.WebApp.Properties;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.Testing;
 using System;
-using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -19,57 +17,14 @@ namespace Britevex.Diagnostic.WebApp.Tests
     /// api/BaseLineLocal and Scheduler, with the BriteVexCloud replacement on the port of the app's
     /// appsettings.json (5080) and the pelvefen folder the installer creates.
     /// </summary>
-    [CollectionDefinition("InstallTests", DisableParallelization = true)]
-    public class InstallTestsCollection
+    [Collection("Cloud")]
+    public class InstallTests : IClassFixture<WebApplicationFactory<Program>>
     {
-    }
-
-    /// <remarks>
-    /// Runs apart from the other classes, which start and stop their own replacement on the same
-    /// port.
-    /// </remarks>
-    [Collection("InstallTests")]
-    public class InstallTests : IClassFixture<InstallTests.Cloud>, IClassFixture<WebApplicationFactory<Program>>
-    {
-        public class Cloud : IDisposable
-        {
-            private readonly Process _process;
-
-            public Cloud()
-            {
-                Directory.CreateDirectory("pelvefen");
-                if (Answers())
-                    return;
-                string stub = AppContext.BaseDirectory.Replace(Path.Combine("tests", "Britevex.Diagnostic.WebApp.Tests"), Path.Combine("stubs", "BriteVexCloud"));
-                _process = Process.Start(new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", "BriteVexCloud.dll --urls http://127.0.0.1:5080") { WorkingDirectory = stub, RedirectStandardOutput = true });
-                for (int i = 0; i < 100 && !Answers(); i++)
-                    Thread.Sleep(200);
-            }
-
-            private static bool Answers()
-            {
-                try
-                {
-                    using (var client = new TcpClient("127.0.0.1", 5080))
-                        return true;
-                }
-                catch (SocketException)
-                {
-                    return false;
-                }
-            }
-
-            public void Dispose()
-            {
-                _process?.Kill(true);
-                _process?.Dispose();
-            }
-        }
-
         private readonly WebApplicationFactory<Program> _factory;
 
-        public InstallTests(Cloud cloud, WebApplicationFactory<Program> factory)
+        public InstallTests(CloudFixture cloud, WebApplicationFactory<Program> factory)
         {
+            cloud.Start();
             _factory = factory;
         }
 
@@ -157,8 +112,16 @@ namespace Britevex.Diagnostic.WebApp.Tests
         [Fact]
         public async Task DisplayLanguageMustBeAKnownCulture()
         {
-            Assert.Equal(500, (await Send("GET", "/api/BaseLineLocal/ChangeDisplayLanguage/xx-Nowhere")).status);
-            Assert.Equal((200, "\"es-MX\""), await Send("GET", "/api/BaseLineLocal/ChangeDisplayLanguage/es-MX"));
+            try
+            {
+                Assert.Equal(500, (await Send("GET", "/api/BaseLineLocal/ChangeDisplayLanguage/xx-Nowhere")).status);
+                Assert.Equal((200, "\"es-MX\""), await Send("GET", "/api/BaseLineLocal/ChangeDisplayLanguage/es-MX"));
+            }
+            finally
+            {
+                // The app's language is the process's: the later tests get the machine's again.
+                CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = null;
+            }
         }
 
         [Fact]

@@ -3,18 +3,12 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Newtonsoft.Json.Linq;
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
-
-// The test classes share the service replacement's port, the pelvefen folder and the downloads.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Britevex.Diagnostic.WebApp.Tests
 {
@@ -24,44 +18,23 @@ namespace Britevex.Diagnostic.WebApp.Tests
     /// HTTP), the service replacement on 127.0.0.1:5080 and, for the server checks, another
     /// instance on 127.0.0.6:5000. No product is installed on this machine.
     /// </summary>
+    [Collection("Cloud")]
     public class LinkSystemsTests : IDisposable
     {
         private const string App = "http://127.0.0.5:5000";
         private readonly IWebHost _host;
-        private readonly Process _cloud;
         private readonly HttpClient _client = new HttpClient { Timeout = TimeSpan.FromMinutes(5) };
 
-        public LinkSystemsTests()
+        public LinkSystemsTests(CloudFixture cloud)
         {
-            Directory.CreateDirectory("pelvefen");
             _host = Program.CreateWebHostBuilder(new[] { "--urls", App }).Build();
             // The automatic update service's pass runs apart, so the start returns.
             Assert.True(_host.StartAsync().Wait(TimeSpan.FromSeconds(30)));
-            if (Answers())
-                return;
-            string stub = AppContext.BaseDirectory.Replace(Path.Combine("tests", "Britevex.Diagnostic.WebApp.Tests"), Path.Combine("stubs", "BriteVexCloud"));
-            _cloud = Process.Start(new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet", "BriteVexCloud.dll --urls http://127.0.0.1:5080") { WorkingDirectory = stub, RedirectStandardOutput = true });
-            for (int i = 0; i < 100 && !Answers(); i++)
-                Thread.Sleep(200);
-        }
-
-        private static bool Answers()
-        {
-            try
-            {
-                using (new TcpClient("127.0.0.1", 5080))
-                    return true;
-            }
-            catch (SocketException)
-            {
-                return false;
-            }
+            cloud.Start();
         }
 
         public void Dispose()
         {
-            _cloud?.Kill(true);
-            _cloud?.WaitForExit();
             _host.StopAsync().Wait();
             _host.Dispose();
         }

@@ -15,6 +15,7 @@ namespace Britevex.Diagnostic.WebApp.Tests
     /// Requests go through the app's own host; each one sets the connection addresses that the IP
     /// filter reads (the server's own address is 10.0.0.5).
     /// </summary>
+    [Collection("Cloud")]
     public class WebAppTests : IClassFixture<WebApplicationFactory<Program>>
     {
         private readonly WebApplicationFactory<Program> _factory;

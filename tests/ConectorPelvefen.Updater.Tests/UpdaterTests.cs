@@ -1,10 +1,7 @@
+using BriteVexCloud.Tests;
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Http;
-using System.Net.Sockets;
-using System.Threading;
 using Xunit;
 
 namespace ConectorPelvefen.Updater.Tests
@@ -13,56 +10,14 @@ namespace ConectorPelvefen.Updater.Tests
     /// Runs the built ConectorPelvefen.Updater from a copy of its folder, with its appsettings.json
     /// pointing at the BriteVexCloud replacement started on a free port.
     /// </summary>
-    public class UpdaterTests : IClassFixture<UpdaterTests.Cloud>, IDisposable
+    public class UpdaterTests : IClassFixture<CloudServer>, IDisposable
     {
-        public class Cloud : IDisposable
-        {
-            public readonly int Port;
-            private readonly Process _process;
-
-            public Cloud()
-            {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
-                _process = Process.Start(new ProcessStartInfo(Dotnet, $"BriteVexCloud.dll --urls http://127.0.0.1:{Port}")
-                {
-                    WorkingDirectory = AppContext.BaseDirectory,
-                    RedirectStandardOutput = true,
-                    RedirectStandardError = true
-                });
-                using (var client = new HttpClient())
-                {
-                    for (var i = 0; i < 100; i++)
-                    {
-                        try
-                        {
-                            client.GetAsync($"http://127.0.0.1:{Port}/blobs/").Result.Dispose();
-                            return;
-                        }
-                        catch (AggregateException)
-                        {
-                            Thread.Sleep(200);
-                        }
-                    }
-                }
-                throw new Exception("BriteVexCloud did not start");
-            }
-
-            public void Dispose()
-            {
-                _process.Kill(true);
-                _process.Dispose();
-            }
-        }
-
         private static string Dotnet => Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet";
 
-        private readonly Cloud _cloud;
+        private readonly CloudServer _cloud;
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "updater-" + Guid.NewGuid().ToString("N"));
 
-        public UpdaterTests(Cloud cloud)
+        public UpdaterTests(CloudServer cloud)
         {
             _cloud = cloud;
             Directory.CreateDirectory(_dir);

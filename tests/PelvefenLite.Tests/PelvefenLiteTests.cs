@@ -1,10 +1,7 @@
+using BriteVexCloud.Tests;
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Http;
-using System.Net.Sockets;
-using System.Threading;
 using Xunit;
 
 namespace PelvefenLite.Tests
@@ -14,55 +11,13 @@ namespace PelvefenLite.Tests
     /// install folder), with its shipped appsettings.json pointed at the BriteVexCloud replacement
     /// started on a free port, and reads what it prints.
     /// </summary>
-    public class PelvefenLiteTests : IClassFixture<PelvefenLiteTests.Cloud>, IDisposable
+    public class PelvefenLiteTests : IClassFixture<CloudServer>, IDisposable
     {
-        public class Cloud : IDisposable
-        {
-            public readonly int Port;
-            private readonly Process _process;
-
-            public Cloud()
-            {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
-                _process = Process.Start(new ProcessStartInfo(Dotnet, $"BriteVexCloud.dll --urls http://127.0.0.1:{Port}")
-                {
-                    WorkingDirectory = AppContext.BaseDirectory,
-                    RedirectStandardOutput = true,
-                    RedirectStandardError = true
-                });
-                using (var client = new HttpClient())
-                {
-                    for (var i = 0; i < 100; i++)
-                    {
-                        try
-                        {
-                            client.GetAsync($"http://127.0.0.1:{Port}/blobs/").Result.Dispose();
-                            return;
-                        }
-                        catch (AggregateException)
-                        {
-                            Thread.Sleep(200);
-                        }
-                    }
-                }
-                throw new Exception("BriteVexCloud did not start");
-            }
-
-            public void Dispose()
-            {
-                _process.Kill(true);
-                _process.Dispose();
-            }
-        }
-
         private static string Dotnet => Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet";
 
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "pelvefenlite-" + Guid.NewGuid().ToString("N"));
 
-        public PelvefenLiteTests(Cloud cloud)
+        public PelvefenLiteTests(CloudServer cloud)
         {
             Directory.CreateDirectory(Path.Combine(_dir, "ConectorPelvefen"));
             foreach (var file in Directory.GetFiles(AppContext.BaseDirectory))
