@@ -33,23 +33,7 @@ namespace Britevex.Diagnostic.WebApp.Tests
             _cloud.Stop();
         }
 
-        private async Task<(int status, string body)> Send(string method, string path, string json = null)
-        {
-            HttpContext context = await _factory.Server.SendAsync(c =>
-            {
-                c.Request.Method = method;
-                c.Request.Path = path.Split('?')[0];
-                c.Request.QueryString = new QueryString(path.Contains('?') ? path.Substring(path.IndexOf('?')) : "");
-                c.Connection.RemoteIpAddress = IPAddress.Loopback;
-                c.Connection.LocalIpAddress = IPAddress.Loopback;
-                if (json != null)
-                {
-                    c.Request.ContentType = "application/json";
-                    c.Request.Body = new MemoryStream(Encoding.UTF8.GetBytes(json));
-                }
-            });
-            return (context.Response.StatusCode, new StreamReader(context.Response.Body).ReadToEnd());
-        }
+        private Task<(int status, string body)> Send(string method, string path, string json = null) => _factory.Send(method, path, json);
 
         private async Task<JToken> Get(string path)
         {

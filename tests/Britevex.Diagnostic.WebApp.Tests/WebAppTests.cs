@@ -25,22 +25,7 @@ namespace Britevex.Diagnostic.WebApp.Tests
             _factory = factory;
         }
 
-        private async Task<(int status, string body)> Send(string method, string path, string remoteIp = "127.0.0.1", string json = null)
-        {
-            HttpContext context = await _factory.Server.SendAsync(c =>
-            {
-                c.Request.Method = method;
-                c.Request.Path = path;
-                c.Connection.RemoteIpAddress = IPAddress.Parse(remoteIp);
-                c.Connection.LocalIpAddress = IPAddress.Parse("10.0.0.5");
-                if (json != null)
-                {
-                    c.Request.ContentType = "application/json";
-                    c.Request.Body = new MemoryStream(Encoding.UTF8.GetBytes(json));
-                }
-            });
-            return (context.Response.StatusCode, new StreamReader(context.Response.Body).ReadToEnd());
-        }
+        private Task<(int status, string body)> Send(string method, string path, string remoteIp = "127.0.0.1", string json = null) => _factory.Send(method, path, json, remoteIp, "10.0.0.5");
 
         [Fact]
         public async Task ActualizacionesPageRendersWithLayoutAndResourceText()
