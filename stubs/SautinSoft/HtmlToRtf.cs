@@ -1,7 +1,8 @@
 // Stands in for the commercial SautinSoft.HtmlToRtf converter (not served): the two members
 // PelvefenLite calls. OpenHtml parses the HTML (HtmlAgilityPack), ToRtf writes it as RTF:
-// paragraphs and line breaks, headings h1-h6, bulleted and numbered lists, bold, italic and
-// underline; links are written as their text, scripts, styles and images are left out.
+// paragraphs and line breaks, headings h1-h6, bulleted and numbered lists, each run of text as
+// its own group with its bold, italic and underline; links as HYPERLINK fields with their text
+// as the result; scripts, styles and images are left out.
 using HtmlAgilityPack;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +18,7 @@ namespace SautinSoft
 
         private HtmlDocument document;
         private StringBuilder rtf;
-        private bool inParagraph, lastSpace, bold, italic, underline, writtenBold, writtenItalic, writtenUnderline;
+        private bool inParagraph, lastSpace;
         private int boldDepth, italicDepth, underlineDepth, listDepth;
         private string paragraphFormat = string.Empty, prefix = string.Empty;
 
@@ -123,11 +124,14 @@ namespace SautinSoft
                 boldDepth += isBold ? 1 : 0;
                 italicDepth += isItalic ? 1 : 0;
                 underlineDepth += isUnderline ? 1 : 0;
+                var href = name == "a" ? node.GetAttributeValue("href", null) : null;
                 if (name == "td" || name == "th")
                 {
                     WriteText(" ");
                 }
+                if (href != null) rtf.Append(@"{\field{\*\fldinst HYPERLINK """ + href + @"""}{\fldrslt ");
                 WriteNodes(node.ChildNodes);
+                if (href != null) rtf.Append("}}");
                 boldDepth -= isBold ? 1 : 0;
                 italicDepth -= isItalic ? 1 : 0;
                 underlineDepth -= isUnderline ? 1 : 0;
@@ -176,19 +180,11 @@ namespace SautinSoft
             {
                 rtf.Append(@"\pard\plain\f0\fs24" + paragraphFormat + " " + prefix);
                 prefix = string.Empty;
-                writtenBold = writtenItalic = writtenUnderline = false;
                 inParagraph = true;
             }
 
-            bold = boldDepth > 0;
-            italic = italicDepth > 0;
-            underline = underlineDepth > 0;
-            if (bold != writtenBold) rtf.Append(bold ? @"\b " : @"\b0 ");
-            if (italic != writtenItalic) rtf.Append(italic ? @"\i " : @"\i0 ");
-            if (underline != writtenUnderline) rtf.Append(underline ? @"\ul " : @"\ulnone ");
-            writtenBold = bold;
-            writtenItalic = italic;
-            writtenUnderline = underline;
+            var format = (boldDepth > 0 ? @"\b" : "") + (italicDepth > 0 ? @"\i" : "") + (underlineDepth > 0 ? @"\ul" : "");
+            rtf.Append("{" + format + (format.Length > 0 ? " " : ""));
 
             foreach (var c in collapsed.ToString())
             {
@@ -197,6 +193,7 @@ namespace SautinSoft
                 else if (c <= 0xff) rtf.Append(@"\'").Append(((int)c).ToString("x2"));
                 else rtf.Append(@"\u").Append((short)c).Append('?');
             }
+            rtf.Append("}");
         }
 
         private void EndParagraph()

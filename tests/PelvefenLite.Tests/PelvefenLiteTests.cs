@@ -73,19 +73,32 @@ namespace PelvefenLite.Tests
             Assert.Contains("<h3>Carta técnica BriteVex Contabilidad 14.1.0</h3>", Run("Contabilidad|DataHelp|||14.1.0"));
         }
 
-        [Fact]
-        public void DataHelpRtf_WritesLetterOfLatestVersionAsRtfAndPrintsPath()
+        [Theory]
+        [InlineData("Contabilidad", "14.2.1", @"{\field{\*\fldinst HYPERLINK ""https://127.0.0.1/ayuda""}{\fldrslt {haz clic aqu\'ed}}}")]
+        [InlineData("Nominas", "13.5.0", @"{Consulte el portal de soporte para m\'e1s informaci\'f3n \'a0}")]
+        public void DataHelpRtf_WritesLetterOfLatestVersionAsWellFormedRtfAndPrintsPath(string system, string version, string lastRun)
         {
+            // The Contabilidad letter ends in a link, the Nominas one in "más información": each
+            // gets its own fixed tail, which must close exactly the groups the converter opened.
             var path = @"ConectorPelvefen\carta_tecnica.rtf";
 
-            Assert.Equal(path, Run("Contabilidad|DataHelp||||rtf|"));
+            Assert.Equal(path, Run(system + "|DataHelp||||rtf|"));
 
             var rtf = File.ReadAllText(Path.Combine(_dir, path));
             Assert.StartsWith(@"{\rtf1", rtf);
             Assert.Contains(@"{\f0\froman Karla;}", rtf);
-            Assert.Contains(@"\b Carta t\'e9cnica BriteVex Contabilidad 14.2.1\par", rtf);
-            Assert.Contains(@"\bullet\tab Actualizaci\'f3n de los cat\'e1logos del SAT.\par", rtf);
-            Assert.Contains(@"2.\tab Cerrar el sistema en todas las estaciones.\par", rtf);
+            Assert.Contains(@"{\b Carta t\'e9cnica BriteVex " + system + " " + version + @"}\par", rtf);
+            Assert.Contains(@"\bullet\tab {Actualizaci\'f3n de los cat\'e1logos del SAT.}\par", rtf);
+            Assert.Contains(@"2.\tab {Cerrar el sistema en todas las estaciones.}\par", rtf);
+            Assert.Contains(lastRun, rtf);
+            var depth = 0;
+            for (var i = 0; i < rtf.Length; i++)
+            {
+                if (rtf[i] == '\\') i++;
+                else if (rtf[i] == '{') depth++;
+                else if (rtf[i] == '}') Assert.True(--depth >= 0, "a group closes at " + i + " that was never opened");
+            }
+            Assert.Equal(0, depth);
         }
 
         [Fact]
