@@ -33,6 +33,13 @@ namespace Britevex.Diagnostic.Schema
     obtencionProductoActualizar=17,
     descargadoProductoActualizar=18,
     reparadoArchivosyServicios=19,
-    Downloads=20
+    Downloads=20,
+    UpdateWebController=21,
+    InitialPage=22,
+    DiagnosticResult=23,
+    ComputerData=24,
+    ProductosInstalados=25,
+    StartApp=26,
+    Install=27
   }
 }

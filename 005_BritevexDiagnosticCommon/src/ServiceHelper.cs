@@ -382,12 +382,12 @@ namespace Britevex.Diagnostic.Common
                 }
 
                 _result.success = false;
-                _result.messages.Add(new ResponseMessage { type = MessageType.Fail, message = "MensajePendiente: " + _responseStringBuilder });
+                _result.messages.Add(new ResponseMessage { type = MessageType.Message, message = "MensajePendiente: " + _responseStringBuilder });
             }
             catch (Exception ex)
             {
                 _result.success = false;
-                _result.messages.Add(new ResponseMessage { type = MessageType.Fail, message = "MensajePendiente: " + ex.Message });
+                _result.messages.Add(new ResponseMessage { type = MessageType.Message, message = "MensajePendiente: " + ex.Message });
             }
 
             return _result;

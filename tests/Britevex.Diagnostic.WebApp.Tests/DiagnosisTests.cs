@@ -1,4 +1,3 @@
-using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Newtonsoft.Json.Linq;
 using System;
@@ -23,7 +22,7 @@ namespace Britevex.Diagnostic.WebApp.Tests
         private readonly WebApplicationFactory<Program> _factory;
         private readonly string _programFiles = Path.Combine(Path.GetTempPath(), "diagnosis-" + Guid.NewGuid().ToString("N"));
         private readonly string _productFolder;
-        private string _cookie;
+        private readonly CookieContainer _cookies = new CookieContainer();
 
         public DiagnosisTests(CloudFixture cloud, WebApplicationFactory<Program> factory)
         {
@@ -48,19 +47,9 @@ namespace Britevex.Diagnostic.WebApp.Tests
         /// </summary>
         private async Task<string> Get(string path)
         {
-            HttpContext context = await _factory.Server.SendAsync(c =>
-            {
-                c.Request.Method = "GET";
-                c.Request.Path = path.Split('?')[0];
-                c.Request.QueryString = new QueryString(path.Contains('?') ? path.Substring(path.IndexOf('?')) : "");
-                c.Connection.RemoteIpAddress = IPAddress.Loopback;
-                c.Connection.LocalIpAddress = IPAddress.Loopback;
-                if (_cookie != null)
-                    c.Request.Headers.Cookie = _cookie;
-            });
-            _cookie = context.Response.Headers.SetCookie.FirstOrDefault()?.Split(';')[0] ?? _cookie;
-            Assert.Equal(200, context.Response.StatusCode);
-            return new StreamReader(context.Response.Body).ReadToEnd();
+            var (status, body) = await _factory.Send("GET", path, cookies: _cookies);
+            Assert.Equal(200, status);
+            return body;
         }
 
         private async Task<int> FileStatus(string name)

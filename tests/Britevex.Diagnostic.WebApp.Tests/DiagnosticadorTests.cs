@@ -1,4 +1,5 @@
 using Britevex.Diagnostic.Common.Computer;
+using Britevex.Diagnostic.Tracking;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.Testing;
@@ -67,6 +68,17 @@ namespace Britevex.Diagnostic.WebApp.Tests
             Assert.Equal(ComputerUtil.GetComputerID(), (string)data["dataUUID"]);
             Assert.Equal(RuntimeInformation.OSDescription, (string)data["WindowsVersion"]);
             Assert.Equal("false", validWindows);
+        }
+
+        [Fact]
+        public async Task PagesTrackTheirEventsUnderTheirOwnNames()
+        {
+            foreach (var (path, name) in new[] { ("/Instalador/Index", "StartApp"), ("/Diagnosticador/Diagnosticador", "DiagnosticResult"), ("/Diagnosticador/GetComputerData", "ComputerData") })
+            {
+                int before = TrackingUtil.GetAll().Count(x => x.Title == name);
+                Assert.Equal(200, (await Send("GET", path)).status);
+                Assert.Equal(before + 1, TrackingUtil.GetAll().Count(x => x.Title == name));
+            }
         }
 
         [Fact]

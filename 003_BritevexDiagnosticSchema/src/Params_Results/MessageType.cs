@@ -5,6 +5,6 @@ namespace Britevex.Diagnostic.Schema.Params_Results
         /// <summary>
         /// Names are kept as written, since any text form of a value uses them.
         /// </summary>
-        Success, Fail, warring, Error, Info
+        Success, Fail, warring, Error, Info, Message
     }
 }

@@ -83,7 +83,7 @@ namespace Britevex.Diagnostic.Common.Office
                         versionCatalog = OfficeList.Office2016.ToString();
                         break;
                     case int val when val.Equals(17):
-                        versionCatalog = OfficeList.Office2018.ToString();
+                        versionCatalog = OfficeList.Office2019.ToString();
                         break;
                 }
             }

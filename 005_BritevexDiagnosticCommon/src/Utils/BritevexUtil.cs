@@ -467,7 +467,7 @@ namespace Britevex.Diagnostic.Common.Utils
                         var installerName = installerWithPath.Substring(installerWithPath.LastIndexOf("\\") + 1);
                         TrackingUtil.TraceEvent(new EventTelemetry
                         {
-                            Name = EventTracesType.instalacionComponente.ToString(),
+                            Name = EventTracesType.Install.ToString(),
                             Timestamp = DateTimeOffset.Now,                            
                             Properties = { { "nombreInstalador", installerName.ToUpper() } },
                             Metrics = { ["processingTime"] = stopwatch.Elapsed.TotalMilliseconds }

@@ -697,7 +697,8 @@ namespace nomSbcModule
             {
                 return 0;
             }
-            Console.WriteLine("Impresion de dias base:" + jsonEmpleadoParteVariable.DiasBase);
+            Console.WriteLine("Impresion de dias base:" + jsonEmpleadoParteVariable.SBCPartVariableNuevo);
+            Console.WriteLine(jsonEmpleadoParteVariable.DiasBase);
 
             return jsonEmpleadoParteVariable.TotalPercVariable / jsonEmpleadoParteVariable.DiasBase;
         }

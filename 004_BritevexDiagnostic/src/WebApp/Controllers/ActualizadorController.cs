@@ -103,7 +103,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers
                         }
                     });
                 }
-                TrackingUtil.TraceEvent(new EventTelemetry{Name=EventTracesType.accesoActualizador.ToString(),Timestamp=DateTime.Now},false,true,true);               
+                TrackingUtil.TraceEvent(new EventTelemetry{Name=EventTracesType.UpdateWebController.ToString(),Timestamp=DateTime.Now},false,true,true);               
             }
             catch(Exception e)
             {

@@ -59,7 +59,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
 
                 //Tracking - apertura de app
                 EventTelemetry telemetryInit = new EventTelemetry() {
-                    Name = EventTracesType.inicioPelvefen.ToString(),
+                    Name = EventTracesType.InitialPage.ToString(),
                     Timestamp = DateTime.Now
                 };
 
@@ -127,7 +127,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
 
                 stopwatch.Stop();
                 EventTelemetry telemetry = new EventTelemetry() {
-                    Name = EventTracesType.accesoDiagnose.ToString(),
+                    Name = EventTracesType.DiagnosticResult.ToString(),
                     Timestamp = DateTime.Now
                 };
 
@@ -903,7 +903,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
                 stopwatch.Stop();
                 EventTelemetry telemetry = new EventTelemetry()
                 {
-                    Name = EventTracesType.accesoDiagnose.ToString(),
+                    Name = EventTracesType.ComputerData.ToString(),
                     Timestamp = DateTime.Now
                 };
 

@@ -52,7 +52,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers
                 
                 var eventTel = new EventTelemetry
                 {
-                    Name = EventTracesType.obtencionComponentesInstalados.ToString(),
+                    Name = EventTracesType.ProductosInstalados.ToString(),
                     Timestamp = DateTime.Now,
                 };
                 // This builds the installed-products event on every request, because MVC creates a
@@ -141,7 +141,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers
             stopwatch.Stop();
             var eventTel = new EventTelemetry
             {
-                Name = EventTracesType.inicioPelvefen.ToString(),
+                Name = EventTracesType.StartApp.ToString(),
                 Timestamp = DateTime.Now
             };
             eventTel.Properties["dataHostName"] = result.HostName ?? "N/A";

@@ -1,7 +1,0 @@
-CREATE OR ALTER PROCEDURE dbo.spGetFileListBackup
-    @BackupPath nvarchar(260)
-AS
-BEGIN
-    SET NOCOUNT ON;
-    RESTORE FILELISTONLY FROM DISK = @BackupPath;
-END
