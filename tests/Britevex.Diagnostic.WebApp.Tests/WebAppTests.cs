@@ -1,7 +1,9 @@
 using Britevex.Diagnostic.Core.Scheduler;
 using Britevex.Diagnostic.Schema.Params_Results;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.IO;
 using System.Net;
@@ -71,6 +73,14 @@ namespace Britevex.Diagnostic.WebApp.Tests
             var (status, _) = await Send("GET", "/Help/Help", remoteIp);
 
             Assert.Equal(expected, status);
+        }
+
+        [Fact]
+        public async Task StaticFilesAreServedFromBesideTheDllWhateverTheContentRoot()
+        {
+            Assert.Equal(Path.Combine(AppContext.BaseDirectory, "wwwroot"), _factory.Services.GetRequiredService<IWebHostEnvironment>().WebRootPath);
+            foreach (string image in new[] { "product_cmprf_logof.svg", "product_ecq_logof.svg", "product_logoc_britevex.png", "product_prm128_logof.png", "product_rst_logof.png", "sw_cndmp_logof.png", "sw_hsp_logof.png", "sw_presysalud_logof.png", "sw_ras_logof.png" })
+                Assert.Equal(200, (await Send("GET", "/Images/ProductLorlerel/" + image)).status);
         }
 
         [Fact]

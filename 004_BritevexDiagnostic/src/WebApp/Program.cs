@@ -5,6 +5,7 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Serialization;
 using System;
+using System.IO;
 
 namespace Britevex.Diagnostic.WebApp
 {
@@ -30,11 +31,13 @@ namespace Britevex.Diagnostic.WebApp
 
         /// <summary>
         /// Port 5000 on every interface, since terminals call the server on that port; a --urls
-        /// argument replaces it.
+        /// argument replaces it. The web root is the wwwroot beside the dll, whatever the working
+        /// folder (the service manager starts services in the system folder).
         /// </summary>
         public static IWebHostBuilder CreateWebHostBuilder(string[] args) =>
             WebHost.CreateDefaultBuilder(args)
                 .UseUrls("http://*:5000")
+                .UseWebRoot(Path.Combine(AppContext.BaseDirectory, "wwwroot"))
                 .UseConfiguration(new ConfigurationBuilder().AddCommandLine(args).Build())
                 .ConfigureServices(services =>
                 {

@@ -27,6 +27,10 @@ var model = {
         $('#responseModal .modal-body').html(message).toggleClass('text-danger', type == 1);
         $('#responseModal').modal('show');
     },
+    // Mensajes de un Response de LinkSystems.
+    mostrarMensajes: function (response) {
+        model.addResponseModal(response.success ? 0 : 1, $.map(response.messages, function (m) { return m.message; }).join('<br/>'));
+    },
 
     // Productos instalados
     prepararInterfazProductos: function () {
@@ -96,7 +100,7 @@ var model = {
         model.post('/api/BaseLineLocal/SaveEndUserDatas', { AllData: $.extend({}, model.datosUsuario, {
             Nombre: $('#datNombre').val(), RFC: $('#datRFC').val(), Correo: $('#datCorreoContacto').val(), Telefono: $('#datTelefono').val(),
             CP: $('#datCP').val(), Estado: $('#datEstado').val(), Municipio: $('#datMunicipio').val()
-        }) });
+        }) }, function (saved) { model.addResponseModal(saved ? 0 : 1, saved ? 'Datos guardados' : 'No se guardaron los datos'); });
     },
     exportUserData: function () {
         model.get('/Diagnosticador/ExportUserData', function (path) { model.addResponseModal(0, path); });
@@ -202,13 +206,16 @@ var model = {
         return datos;
     },
     prepararProcesoInstalacion: function () {
-        model.post('/api/LinkSystems/ValidatePrerequisitesInstallationProduct', model.datosInstalacion());
+        model.post('/api/LinkSystems/ValidatePrerequisitesInstallationProduct', model.datosInstalacion(), model.mostrarMensajes);
     },
     iniciarProcesoAutomatico: function () {
-        model.post('/api/LinkSystems/InstallProcess', model.datosInstalacion());
+        model.post('/api/LinkSystems/InstallProcess', model.datosInstalacion(), model.mostrarMensajes);
     },
     prepararProcesamientoManual: function () {
-        model.post('/api/BaseLineLocal/ProductInstallers', model.datosInstalacion());
+        model.post('/api/BaseLineLocal/ProductInstallers', model.datosInstalacion(), function (data) {
+            // La lista de instaladores, o el mensaje de error como texto.
+            model.addResponseModal(typeof data == 'string' ? 1 : 0, typeof data == 'string' ? data : $.map(data.InstallProduct, function (p) { return p.InstallerName; }).join('<br/>'));
+        });
     },
     cancelarInstalacion: function () {
         $('#formularioInstalacion').addClass('hidden')[0] && $('#formularioInstalacion')[0].reset();
