@@ -88,7 +88,7 @@ namespace Britevex.Diagnostic.Common.Tests
 
                 var missing = await ServiceHelper.CallServiceAdvancedAsync(new RequestParams { url = LocalServer.Url + "falta", method = RequestMethods.GET });
                 Assert.False(missing.success);
-                Assert.Equal(MessageType.Fail, missing.messages[0].type);
+                Assert.Equal(MessageType.Message, missing.messages[0].type);
                 Assert.Contains("sin ruta", missing.messages[0].message);
             }
         }
