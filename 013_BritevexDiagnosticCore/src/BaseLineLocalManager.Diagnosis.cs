@@ -19,9 +19,6 @@ namespace Britevex.Diagnostic.Core
     /// </summary>
     public partial class BaseLineLocalManager
     {
-        private static string diagnosisProg = Environment.GetFolderPath(Environment.Is64BitOperatingSystem
-                    ? Environment.SpecialFolder.ProgramFilesX86 : Environment.SpecialFolder.ProgramFiles);
-
         /// <summary>
         /// Data es la GetBaseLineResult de la versión; se descarga del servicio la primera vez.
         /// </summary>
@@ -36,9 +33,9 @@ namespace Britevex.Diagnostic.Core
         /// <summary>
         /// Carpeta de la versión en las actualizaciones, donde la reparación toma los archivos.
         /// </summary>
-        private static string RepairFolder(string system, string version)
+        internal static string RepairFolder(string system, string version)
         {
-            return Path.Combine(diagnosisProg, "DescargasPelvefen", "Actualizaciones", system, version.Replace(".", "-"));
+            return Path.Combine(prog, "DescargasPelvefen", "Actualizaciones", system, version.Replace(".", "-"));
         }
 
         /// <summary>

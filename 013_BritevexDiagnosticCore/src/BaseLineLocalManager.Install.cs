@@ -29,9 +29,9 @@ namespace Britevex.Diagnostic.Core
     /// </summary>
     public partial class BaseLineLocalManager
     {
-        private static string installProg = Environment.GetFolderPath(Environment.Is64BitOperatingSystem
+        private static string prog = Environment.GetFolderPath(Environment.Is64BitOperatingSystem
                     ? Environment.SpecialFolder.ProgramFilesX86 : Environment.SpecialFolder.ProgramFiles);
-        private static readonly string DownloadModeFile = Path.Combine(installProg, "pelvefen", "downloadMode.json");
+        private static readonly string DownloadModeFile = Path.Combine(prog, "pelvefen", "downloadMode.json");
 
         #region SQL Server
 
@@ -102,13 +102,13 @@ namespace Britevex.Diagnostic.Core
 
         /// <summary>
         /// Vacío cuando la base de datos del producto (ComercialStartPro) responde con sus datos de
-        /// conexión; si no, el error.
+        /// conexión; si no, el error, también cuando no se pueden leer esos datos.
         /// </summary>
         public string CheckAccessSQLDBComercialSP(string system)
         {
-            GetBDDataParam bdData = new DiagnoserFactory.DiagnoserFactory().GetDiagnoser(system).DBDataStartPro();
             try
             {
+                GetBDDataParam bdData = new DiagnoserFactory.DiagnoserFactory().GetDiagnoser(system).DBDataStartPro();
                 using (SqlConnection connection = new SqlConnection(ConnectionString("localhost", bdData.InstanceName, bdData.User, bdData.Password)))
                 {
                     connection.Open();
@@ -169,12 +169,13 @@ namespace Britevex.Diagnostic.Core
         }
 
         /// <summary>
-        /// Versiones de SQL Server compatibles con la versión del sistema, de su línea base guardada
-        /// en la base local.
+        /// Versiones de SQL Server compatibles con la versión del sistema, de su línea base en la
+        /// base local, que se descarga del servicio si aún no está.
         /// </summary>
         public List<SqlVersion> SqlVersions(string system, string version)
         {
             Guid systemVersionId = GetSystemVersionId(system, version, DiagnosticType.Update);
+            new Diagnostic.DiagnosticNoProductManager().Store(systemVersionId);
             List<Guid> components = new SystemComponentLocalRepository().Where(x => x.SystemVersionId == systemVersionId).Select(x => x.ID).ToList();
             List<Guid> baseLines = new BaseLineLocalRepository().Where(x => components.Contains(x.SystemComponentId)).Select(x => x.ID).ToList();
             List<Guid> operatingSystems = new OperatingSystemLocalRepository().Where(x => baseLines.Contains(x.BaseLineId)).Select(x => x.ID).ToList();
@@ -185,11 +186,12 @@ namespace Britevex.Diagnostic.Core
         /// <summary>
         /// Instalador de la versión de SQL Server en el idioma dado. El InstallerName de la versión en
         /// la base local lleva su idioma tras el último "_" ("SQLEXPR2019_X64_ESN.EXE"); el de otro
-        /// idioma solo cambia esa parte ("ENU" da "SQLEXPR2019_X64_ENU.EXE").
+        /// idioma solo cambia esa parte ("ENU" da "SQLEXPR2019_X64_ENU.EXE"). sqlVersion es el nombre
+        /// como lo lista SQLVersions: el de la recomendada lleva su leyenda después.
         /// </summary>
         public string SqlInstallerName(string sqlVersion, string language)
         {
-            string installerName = new SqlVersionLocalRepository().Where(x => x.Name == sqlVersion).First().InstallerName;
+            string installerName = new SqlVersionLocalRepository().Where(x => sqlVersion == x.Name || sqlVersion.StartsWith(x.Name + " ")).OrderByDescending(x => x.Name.Length).First().InstallerName;
             string name = Path.GetFileNameWithoutExtension(installerName);
             return name.Substring(0, name.LastIndexOf('_') + 1) + language + Path.GetExtension(installerName);
         }
@@ -246,7 +248,7 @@ namespace Britevex.Diagnostic.Core
         /// </summary>
         public bool IsDownloadedInstaller(string system, string version)
         {
-            return File.Exists(Path.Combine(installProg, @"DescargasPelvefen\Actualizaciones", system, version.Replace(".", "-"), "cti_" + system.ToLowerInvariant() + "_" + version.Replace(".", "") + ".zip"));
+            return File.Exists(UpdaterManager.InstallerPath(system, version));
         }
 
         /// <summary>
@@ -410,7 +412,7 @@ namespace Britevex.Diagnostic.Core
 
         public string PathProgramFilesVelrilor()
         {
-            return Path.Combine(installProg, "Velrilor");
+            return Path.Combine(prog, "Velrilor");
         }
 
         public bool ValidaIP(string ip)

@@ -3,7 +3,9 @@ using Britevex.Diagnostic.Common.WindowsRegistry;
 using Britevex.Diagnostic.Schema.Params_Results;
 using Microsoft.Win32;
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Britevex.Diagnostic.Core
 {
@@ -13,16 +15,25 @@ namespace Britevex.Diagnostic.Core
     /// </summary>
     public partial class BaseLineLocalManager
     {
-        private static string linkProg = Environment.GetFolderPath(Environment.Is64BitOperatingSystem
-                    ? Environment.SpecialFolder.ProgramFilesX86 : Environment.SpecialFolder.ProgramFiles);
-
         /// <summary>
-        /// Descarga del servicio el instalador del producto en la versión dada a la carpeta de
-        /// actualizaciones; la descarga corre en este proceso hasta terminar.
+        /// Descarga del servicio a la carpeta de actualizaciones los paquetes que faltan: el del
+        /// producto en la versión dada y, salvo para ComercialStartPro y FacturaElectronica, los de
+        /// Componentes y SDK en su última versión. La descarga corre en este proceso hasta terminar.
         /// </summary>
         public void DownloadProductInstaller(string product, string version, string installType, bool silent)
         {
-            new UpdaterManager().DownloadUpdates(new UpdateResult { Producto = product, VersionActualizable = version });
+            UpdaterManager updaterManager = new UpdaterManager();
+            List<(string system, string version)> packages = new List<(string, string)> { (product, version) };
+
+            if (!new[] { "comercialstartpro", "facturaelectronica" }.Contains(product.ToLowerInvariant()))
+            {
+                packages.AddRange(new[] { "Componentes", "SDK" }.Select(x => (x, updaterManager.GetLastVersion(x))));
+            }
+
+            foreach (var package in packages.Where(x => !IsDownloadedInstaller(x.system, x.version)))
+            {
+                updaterManager.DownloadUpdates(new UpdateResult { Producto = package.system, VersionActualizable = package.version });
+            }
         }
 
         /// <summary>
@@ -30,7 +41,7 @@ namespace Britevex.Diagnostic.Core
         /// </summary>
         public bool IsFileLocked(string product, string version)
         {
-            string pathInstaller = Path.Combine(linkProg, @"DescargasPelvefen\Actualizaciones", product, version.Replace(".", "-"), "cti_" + product.ToLowerInvariant() + "_" + version.Replace(".", "") + ".zip");
+            string pathInstaller = UpdaterManager.InstallerPath(product, version);
 
             if (!File.Exists(pathInstaller))
             {

@@ -1,4 +1,5 @@
 using Britevex.Diagnostic.Common;
+using Britevex.Diagnostic.Common.Engine;
 using Britevex.Diagnostic.Common.Utils;
 using Britevex.Diagnostic.Core.DiagnoserFactory.Interface;
 using Britevex.Diagnostic.Schema;
@@ -74,7 +75,7 @@ namespace Britevex.Diagnostic.Core
         {
             var product = updateResult.Producto;
             var version = updateResult.VersionActualizable;
-            var pathInstaller = Path.Combine(prog, UpdatesPath, product, version.Replace(".", "-"), "cti_" + product.ToLowerInvariant() + "_" + version.Replace(".", "") + ".zip");
+            var pathInstaller = InstallerPath(product, version);
 
             try
             {
@@ -130,8 +131,8 @@ namespace Britevex.Diagnostic.Core
         }
 
         /// <summary>
-        /// Descomprime la actualización descargada en una carpeta temporal; cada .exe o .msi que
-        /// trae es un instalador, en orden de nombre.
+        /// Descomprime la actualización descargada en una carpeta temporal y regresa los instaladores
+        /// que lista la línea base de la versión, en su orden.
         /// </summary>
         public (List<InstallerProduct> listaInstaladorObjectModel, string strTempPath) Update(UpdateResult updateResult)
         {
@@ -145,22 +146,9 @@ namespace Britevex.Diagnostic.Core
             }
             ZipFile.ExtractToDirectory(InstallerPath(product, version), tempPath);
 
-            var systemVersionId = GetSystemVersionId(product, version, DiagnosticType.Update);
-            var installers = Directory.GetFiles(tempPath, "*.*", SearchOption.AllDirectories)
-                .Where(x => x.EndsWith(".exe", StringComparison.OrdinalIgnoreCase) || x.EndsWith(".msi", StringComparison.OrdinalIgnoreCase))
-                .OrderBy(x => x)
-                .Select(x => new InstallerProduct
-                {
-                    ID = Guid.NewGuid(),
-                    Active = true,
-                    Timestamp = DateTime.Now,
-                    InstallerName = Path.GetRelativePath(tempPath, x),
-                    ProductName = Path.GetFileNameWithoutExtension(x),
-                    SystemVersionId = systemVersionId,
-                    Version = version
-                }).ToList();
+            var baseLine = (GetBaseLineResult)new BaseLineLocalManager().GetBaseLine(GetSystemVersionId(product, version, DiagnosticType.Update)).Data;
 
-            return (installers, tempPath);
+            return (baseLine.InstallerProduct, tempPath);
         }
 
         /// <summary>
@@ -200,8 +188,10 @@ namespace Britevex.Diagnostic.Core
         }
 
         /// <summary>
-        /// Comprueba que quedó instalada la versión y, en el servidor de Contabilidad o Bancos,
-        /// reinicia SQL Server y el servidor de la aplicación.
+        /// Comprueba que quedó instalada la versión, la diagnostica y repara lo que no quedó bien
+        /// (con los archivos de la versión del tipo de diagnóstico dado, si faltan archivos) y, en
+        /// el servidor de Contabilidad o Bancos, reinicia SQL Server y el servidor de la aplicación.
+        /// El resultado queda en el Mensaje de updateResult.
         /// </summary>
         public void DiagnoseAndRepairAfterUpdate(string system, string version, string installationType, string diagnosticType, UpdateResult updateResult)
         {
@@ -211,6 +201,15 @@ namespace Britevex.Diagnostic.Core
             {
                 throw new Exception($"La versión instalada de {system} ({installedVersion}) no es la {version} de la actualización.");
             }
+
+            var diagnosis = new Diagnostic.DiagnosticManager().GetJsonAdapter(system, version, installationType, true);
+            if (diagnosis.BaseLineDetails.FileSystem.Count > 0)
+            {
+                var type = (DiagnosticType)Enum.Parse(typeof(DiagnosticType), diagnosticType);
+                new BaseLineLocalManager().DownloadLocalUpdates(GetSystemVersionId(system, version, type), system, version, type);
+            }
+            new Engine().ExecuteScript(diagnosis.BaseLineDetails, BaseLineLocalManager.RepairFolder(system, version), system);
+            updateResult.Mensaje = $"Se diagnosticó y reparó {system} {version} después de la actualización.";
 
             if ((system == "Contabilidad" || system == "Bancos") && installationType != BritevexUtil.InstallationType.Terminal.ToString())
             {
@@ -235,7 +234,10 @@ namespace Britevex.Diagnostic.Core
             return diagnoser.GetInstallationType(diagnoser, diagnoser.GetRegistryPath()) == BritevexUtil.InstallationType.Servidor;
         }
 
-        private static string InstallerPath(string product, string version)
+        /// <summary>
+        /// Paquete cti_{sistema}_{versión}.zip de la versión en la carpeta de actualizaciones.
+        /// </summary>
+        internal static string InstallerPath(string product, string version)
         {
             return Path.Combine(prog, UpdatesPath, product, version.Replace(".", "-"), "cti_" + product.ToLowerInvariant() + "_" + version.Replace(".", "") + ".zip");
         }

@@ -40,7 +40,7 @@ namespace Britevex.Diagnostic.WebApp.Tests
             Environment.SetEnvironmentVariable("ProgramFiles(x86)", null);
         }
 
-        private static string Repository => AppContext.BaseDirectory.Substring(0, AppContext.BaseDirectory.IndexOf(Path.Combine("tests", "Britevex.Diagnostic.WebApp.Tests")));
+        internal static string Repository => AppContext.BaseDirectory.Substring(0, AppContext.BaseDirectory.IndexOf(Path.Combine("tests", "Britevex.Diagnostic.WebApp.Tests")));
 
         /// <summary>
         /// GET through the app's host, carrying its session cookie from one call to the next.

@@ -170,7 +170,7 @@ namespace Britevex.Diagnostic.WebApp.Tests
         [Fact]
         public async Task InteractiveUpdateDownloadsChecksAndUnpacksUntilTheInstallerRuns()
         {
-            const string update = "{\"Producto\":\"Contabilidad\",\"VersionActualizable\":\"14.1.0\",\"gl_versionUpdate\":\"14.1.0\",\"TipoInstalacion\":\"Servidor\"}";
+            const string update = "{\"Producto\":\"Contabilidad\",\"VersionActualizable\":\"14.2.1\",\"gl_versionUpdate\":\"14.2.1\",\"TipoInstalacion\":\"Servidor\"}";
             var (pageStatus, page) = await Send("GET", "/Actualizador/Actualizador");
             Assert.Equal(200, pageStatus);
             Assert.Contains("/Actualizador/GetProductVersions", page);
@@ -179,14 +179,17 @@ namespace Britevex.Diagnostic.WebApp.Tests
 
             using (_cloud.Start())
             {
-                Assert.Equal((200, "\"La actualización 14.1.0 de Contabilidad no se ha descargado.\""), await Send("POST", "/Actualizador/Diagnose", update));
+                Assert.Equal((200, "\"La actualización 14.2.1 de Contabilidad no se ha descargado.\""), await Send("POST", "/Actualizador/Diagnose", update));
                 Assert.Equal((200, "\"Ok\""), await Send("POST", "/Actualizador/DownloadUpdate", "{\"UpdateResult\":[" + update + "]}"));
                 Assert.Equal((200, "\"Ok\""), await Send("POST", "/Actualizador/Diagnose", update));
 
                 var (status, body) = await Send("POST", "/Actualizador/Update", "{\"UpdateResult\":[" + update + "]}");
                 JToken wrapper = JToken.Parse(body)["InstallerProductWrappers"][0];
                 Assert.Equal(200, status);
-                Assert.True(File.Exists(Path.Combine((string)wrapper["StrTempPath"], "LEEME.txt")));
+                // The installers the version's baseline lists, in its order, each in the package.
+                JToken baseline = JToken.Parse(File.ReadAllText(Path.Combine(DiagnosisTests.Repository, "stubs/BriteVexCloud/catalogue/baselines/82f9be81-340a-4ff2-9d10-dd966c605b6f.json")));
+                Assert.Equal(baseline["InstallerProduct"].Select(x => (string)x["ID"]), wrapper["InstallerProducts"].Select(x => (string)x["ID"]));
+                Assert.All(wrapper["InstallerProducts"], x => Assert.True(File.Exists(Path.Combine((string)wrapper["StrTempPath"], ((string)x["InstallerName"]).Replace("<@arquitecture>", "x64")))));
                 Assert.Equal("Servidor", (string)wrapper["InstallationType"]);
                 Directory.Delete((string)wrapper["StrTempPath"], true);
             }

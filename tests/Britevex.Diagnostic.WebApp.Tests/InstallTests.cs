@@ -65,6 +65,14 @@ namespace Britevex.Diagnostic.WebApp.Tests
         }
 
         [Fact]
+        public async Task ErrorsOfTheCoreReachTheCaller()
+        {
+            // Comercial Start/Pro is not installed here: its connection data can't be read.
+            Assert.NotEqual("\"\"", (await Send("POST", "/api/BaseLineLocal/CheckAccessDB")).body);
+            Assert.Equal("\"" + Resource.msgGetComponentListError + "\"", (await Send("POST", "/api/BaseLineLocal/ProductInstallers", "{\"System\":\"Contabilidad\",\"Version\":\"9.9.9\",\"TypeToInstall\":\"Servidor\"}")).body);
+        }
+
+        [Fact]
         public async Task UnknownSystemHasNoInstaller()
         {
             var (status, body) = await Send("POST", "/api/BaseLineLocal/InstallProduct", "{\"System\":\"Desconocido\",\"Version\":\"1.0.0\",\"InstallProduct\":[]}");

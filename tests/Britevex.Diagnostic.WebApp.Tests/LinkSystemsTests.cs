@@ -1,3 +1,5 @@
+using Britevex.Diagnostic.Storage;
+using Britevex.Diagnostic.WebApp.Properties;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
@@ -84,8 +86,9 @@ namespace Britevex.Diagnostic.WebApp.Tests
             await Call("GET", "/api/BaseLineLocal/SQLVersions/Contabilidad");
             JToken sql = await Call("POST", "/api/LinkSystems/InstallProcess", "{\"Product\":\"SQL SERVER\",\"Version\":\"14.2.1\",\"SQLLanguage\":\"ESN\",\"SQLVersion\":\"SQL Server 2019\",\"InstallationType\":\"NoProducto\",\"Instance\":\"VELRILOR\",\"Password\":\"Abcdef12$x\"}");
 
-            // The product's installer comes from the service before the installer runs.
-            Assert.True(File.Exists(@"DescargasPelvefen\Actualizaciones/Contabilidad/14-2-1/cti_contabilidad_1421.zip"));
+            // The product's, Componentes' and SDK's packages come from the service before the installer runs.
+            foreach (string package in new[] { "Contabilidad/14-2-1/cti_contabilidad_1421.zip", "Componentes/9-5-0/cti_componentes_950.zip", "SDK/17-1-0/cti_sdk_1710.zip" })
+                Assert.Equal(File.ReadAllBytes(Directory.GetFiles(Path.Combine(DiagnosisTests.Repository, "stubs/BriteVexCloud/catalogue/blobs"), Path.GetFileName(package), SearchOption.AllDirectories)[0]), File.ReadAllBytes(@"DescargasPelvefen\Actualizaciones/" + package));
             Assert.StartsWith("Fallo al inicializar instalación de producto", Message(product));
             // The framework's and SSMS' folders come from pelvefen's registry key.
             Assert.False((bool)netFw["success"]);
@@ -178,12 +181,19 @@ namespace Britevex.Diagnostic.WebApp.Tests
         {
             var (_, page) = await Send("GET", "/Actualizador/Actualizador");
 
+            // On a fresh local store the versions come with the last version's baseline; the page
+            // sends back the option text, which for the recommended version carries its legend.
+            new BritevexDiagnosticContext().Database.EnsureDeleted();
             Assert.Contains("SQLVersions/\" + productSelected.Product,", page);
-            Assert.Equal(200, (await Send("GET", "/api/BaseLineLocal/SQLVersions/Contabilidad")).status);
+            JToken versions = JToken.Parse((await Send("GET", "/api/BaseLineLocal/SQLVersions/Contabilidad")).body);
+            string recommended = Uri.EscapeDataString((string)versions[0]["Name"]);
+            Assert.StartsWith("SQL Server 2019 " + Resource.Recommended.Substring(0, 20), (string)versions[0]["Name"]);
+            Assert.Equal("SQL Server 2017", (string)versions[1]["Name"]);
             Assert.Contains("SQLInstallerName/\" + $(\"#SQLlang :selected\").val() + \"/\" + $(\"#SQLver :selected\").text() + \"/\" + productSelected.Product,", page);
-            Assert.Equal((200, "\"SQLEXPR2019_X64_ESN.EXE\""), await Send("GET", "/api/BaseLineLocal/SQLInstallerName/ESN/SQL Server 2019/Contabilidad"));
+            Assert.Equal((200, "\"SQLEXPR2019_X64_ESN.EXE\""), await Send("GET", "/api/BaseLineLocal/SQLInstallerName/ESN/" + recommended + "/Contabilidad"));
             Assert.Contains("CheckSQLInstallerForNoProduct/\" + $(\"#SQLlang :selected\").val() + \"/\" + $(\"#SQLver :selected\").text(),", page);
-            Assert.Equal(200, (await Send("POST", "/api/BaseLineLocal/CheckSQLInstallerForNoProduct/ESN/SQL Server 2019")).status);
+            Assert.Equal(200, (await Send("POST", "/api/BaseLineLocal/DownloadSQLInstallerForNoProduct/Contabilidad/14.2.1/NoProducto/ESN/" + recommended)).status);
+            Assert.Equal((200, "true"), await Send("POST", "/api/BaseLineLocal/CheckSQLInstallerForNoProduct/ESN/" + recommended));
             Assert.Contains("InstallSQLForNoProduct\",\n", page);
             var (status, install) = await Send("POST", "/api/BaseLineLocal/InstallSQLForNoProduct", "{\"ProductName\":\"Contabilidad\",\"ProductVersion\":\"14.2.1\",\"InstallType\":\"NoProducto\",\"Instance\":\"VELRILOR\",\"Password\":\"Abcdef12$x\",\"SQLLanguage\":\"ESN\",\"SQLVersion\":\"SQL Server 2019\"}");
             Assert.Equal(409, status);

@@ -7,7 +7,6 @@ using Britevex.Diagnostic.Schema.Params_Results;
 using Britevex.Diagnostic.Storage;
 using Britevex.Diagnostic.Storage.Repository;
 using Britevex.Diagnostic.Tracking;
-using Microsoft.ApplicationInsights.DataContracts;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using System;
@@ -95,7 +94,11 @@ namespace Britevex.Diagnostic.Core.Diagnostic
                 }
 
                 Save(new SystemVersionUpdateLocalRepository(), baseLine.SystemVersionUpdate);
-                Save(new InstallerProductLocalRepository(), baseLine.InstallerProduct);
+                // Uno por uno, para que se lean en el orden de la línea base.
+                using (InstallerProductLocalRepository installerProductRepository = new InstallerProductLocalRepository())
+                {
+                    baseLine.InstallerProduct.ForEach(installerProductRepository.Create);
+                }
 
                 foreach (BaseLineResult item in baseLine.BaseLineList)
                 {
@@ -279,37 +282,29 @@ namespace Britevex.Diagnostic.Core.Diagnostic
 
         /// <summary>
         /// Instaladores de los componentes de la versión, en su orden, con los parámetros de la
-        /// instalación desatendida tomados de la configuración elegida.
+        /// instalación desatendida tomados de la configuración elegida. Un error llega a quien llama.
         /// </summary>
         public GetInstallProductParam GetProductToInstall(GetInstallProductConfiguration configuration)
         {
-            try
-            {
-                GetBaseLineResult baseLine = GetLocal(DownloadBaseline(configuration.System, configuration.Version, configuration.TypeToInstall).Item2.SystemVersionId);
-                string arguments = $"/s /v\"/qn INSTALLDIR=\\\"{configuration.ProgramsPath}\\\" EMPRESASDIR=\\\"{configuration.EmpresasPath}\\\" TIPOINSTALACION={configuration.TypeToInstall} SERVIDOR={configuration.IpServer} INSTANCIA={configuration.SqlInstance} USUARIOSQL={configuration.SqlUser} COMOSERVICIO={configuration.AsService}\"";
+            GetBaseLineResult baseLine = GetLocal(DownloadBaseline(configuration.System, configuration.Version, configuration.TypeToInstall).Item2.SystemVersionId);
+            string arguments = $"/s /v\"/qn INSTALLDIR=\\\"{configuration.ProgramsPath}\\\" EMPRESASDIR=\\\"{configuration.EmpresasPath}\\\" TIPOINSTALACION={configuration.TypeToInstall} SERVIDOR={configuration.IpServer} INSTANCIA={configuration.SqlInstance} USUARIOSQL={configuration.SqlUser} COMOSERVICIO={configuration.AsService}\"";
 
-                GetInstallProductParam result = new GetInstallProductParam
-                {
-                    System = configuration.System,
-                    Version = configuration.Version,
-                    SQLInstance = configuration.SqlInstance,
-                    SQLPassword = configuration.SqlPassword
-                };
-                result.InstallProduct.AddRange(baseLine.BaseLineList.Select(x => x.Component).OrderBy(x => x.InstallationOrder).Select(x => new InstallProduct
-                {
-                    ComponentName = x.Description,
-                    InstallerName = x.InstallerName,
-                    InstallationOrder = x.InstallationOrder,
-                    Params = arguments
-                }));
-
-                return result;
-            }
-            catch (Exception ex)
+            GetInstallProductParam result = new GetInstallProductParam
             {
-                TrackingUtil.TrackException(new ExceptionTelemetry { Timestamp = DateTime.Now, ProblemId = ExceptionsCatalog.ERR_GENERIC, Message = ex.Message, Exception = ex, SeverityLevel = SeverityLevel.Error });
-                return null;
-            }
+                System = configuration.System,
+                Version = configuration.Version,
+                SQLInstance = configuration.SqlInstance,
+                SQLPassword = configuration.SqlPassword
+            };
+            result.InstallProduct.AddRange(baseLine.BaseLineList.Select(x => x.Component).OrderBy(x => x.InstallationOrder).Select(x => new InstallProduct
+            {
+                ComponentName = x.Description,
+                InstallerName = x.InstallerName,
+                InstallationOrder = x.InstallationOrder,
+                Params = arguments
+            }));
+
+            return result;
         }
     }
 }

@@ -18,7 +18,6 @@ namespace Britevex.Diagnostic.Core.InstallerFactory
     /// </summary>
     public class ProductInstaller : IInstaller
     {
-        private static string prog = Environment.GetFolderPath(Environment.Is64BitOperatingSystem ? Environment.SpecialFolder.ProgramFilesX86 : Environment.SpecialFolder.ProgramFiles);
         private readonly string system;
 
         public ProductInstaller(string system)
@@ -42,7 +41,7 @@ namespace Britevex.Diagnostic.Core.InstallerFactory
         private GetDataMessageResult Install(string version, Func<string, IEnumerable<(string installer, string arguments)>> installers)
         {
             GetDataMessageResult result = new GetDataMessageResult { Data = false, Message = "strProductInstallFinal" };
-            string package = Path.Combine(prog, @"DescargasPelvefen\Actualizaciones", system, version.Replace(".", "-"), "cti_" + system.ToLowerInvariant() + "_" + version.Replace(".", "") + ".zip");
+            string package = UpdaterManager.InstallerPath(system, version);
             string tempPath = Path.Combine(Path.GetTempPath(), "Instalacion_" + system + "_" + version.Replace(".", "-"));
 
             try

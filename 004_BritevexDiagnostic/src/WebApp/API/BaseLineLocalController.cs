@@ -701,7 +701,7 @@ namespace Britevex.Diagnostic.WebApp.API
                     //Se vuelve a isntalar los componentes si es necesario.
 
                     IInstaller installer = new InstallerFactory().GetInstaller(system);
-                    installer.InstallProduct(orderInstallProduct, version, "", "", "");
+                    installer.InstallProduct(orderInstallProduct, system, version, "", "");
 
                     TrackingUtil.TrackTrace(new TraceTelemetry { Message = "Iniciar el servicio Saci", SeverityLevel = SeverityLevel.Information });
 
