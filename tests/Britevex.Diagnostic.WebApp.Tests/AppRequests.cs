@@ -32,8 +32,9 @@ namespace Britevex.Diagnostic.WebApp.Tests
                     c.Request.Body = new MemoryStream(Encoding.UTF8.GetBytes(json));
                 }
             });
-            foreach (var cookie in cookies == null ? new string[0] : context.Response.Headers.SetCookie.ToArray())
-                cookies.SetCookies(host, cookie);
+            if (cookies != null)
+                foreach (string cookie in context.Response.Headers.SetCookie)
+                    cookies.SetCookies(host, cookie);
             return (context.Response.StatusCode, new StreamReader(context.Response.Body).ReadToEnd());
         }
     }
