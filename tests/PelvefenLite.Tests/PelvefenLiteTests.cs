@@ -53,7 +53,7 @@ namespace PelvefenLite.Tests
         {
             var output = Run("Contabilidad|Download|Controlada||14.1.0");
 
-            Assert.EndsWith(@"{""Mensaje"":""La actualización 14.1.0 de Contabilidad se descargó correctamente"",""Result"":true}", output);
+            Assert.Equal(@"{""Mensaje"":""La actualización 14.1.0 de Contabilidad se descargó correctamente"",""Result"":true}", output);
             var installer = Path.Combine(_dir, @"DescargasPelvefen\Actualizaciones", "Contabilidad", "14-1-0", "cti_contabilidad_1410.zip");
             Assert.Equal(File.ReadAllBytes(Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "catalogue", "blobs"), "cti_contabilidad_1410.zip", SearchOption.AllDirectories)[0]), File.ReadAllBytes(installer));
         }

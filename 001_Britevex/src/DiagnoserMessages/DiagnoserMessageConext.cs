@@ -77,7 +77,7 @@ namespace DiagnoserMessages
             }
             catch (Exception ex)
             {
-                Console.Write(ex.ToString());
+                Console.Error.Write(ex.ToString());
             }
         }
 
@@ -113,7 +113,7 @@ namespace DiagnoserMessages
             }
             catch (Exception ex)
             {
-                Console.Write(ex.ToString());
+                Console.Error.Write(ex.ToString());
             }
         }
 
