@@ -18,11 +18,11 @@ namespace ConectorPelvefen.Updater
 			{
 				string newVersion = manager.GetFileVersion(response.data);
 				string versionOld = manager.GetFileVersion(Path.Combine(_conectorPath, "package.json"));
-				int.TryParse(newVersion.Replace(@".", ""), out int versionNew);
-				int.TryParse(versionOld.Replace(@".", ""), out int versionCurrent);
+				Version.TryParse(newVersion, out Version versionNew);
+				Version.TryParse(versionOld, out Version versionCurrent);
 				EventLog.Write("Versión instalada: " + versionOld);
 				EventLog.Write("Versión en el blob: " + newVersion);
-				return versionNew > versionCurrent;
+				return versionNew != null && versionNew > (versionCurrent ?? new Version());
 			}
 			return false;
 		}

@@ -49,10 +49,12 @@ namespace ConectorPelvefen.Updater.Tests
 
         private string Updater(string name) => Path.Combine(_dir, "Updater", name);
 
-        [Fact]
-        public void CheckUpdate_DownloadsPackageAndFindsNewerVersion()
+        [Theory]
+        [InlineData("1.1.0")]
+        [InlineData("1.1.10")]
+        public void CheckUpdate_DownloadsPackageAndFindsNewerVersion(string installed)
         {
-            File.WriteAllText(Path.Combine(_dir, "package.json"), @"{ ""version"": ""1.1.0"" }");
+            File.WriteAllText(Path.Combine(_dir, "package.json"), $@"{{ ""version"": ""{installed}"" }}");
 
             Assert.Equal("True", Run("0"));
             Assert.Contains("1.2.0", File.ReadAllText(Updater("package.json")));
