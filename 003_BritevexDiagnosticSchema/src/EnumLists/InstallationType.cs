@@ -10,6 +10,6 @@ namespace Britevex.Diagnostic.Schema.EnumLists
         /// <summary>
         /// Local is 0 and the default, so an unset value reads as Local rather than NoInstalled.
         /// </summary>
-        Local, Servidor, Terminal, NoInstalled
+        [EnumMember] Local, [EnumMember] Servidor, [EnumMember] Terminal, [EnumMember] NoInstalled
     }
 }
