@@ -10,11 +10,17 @@ namespace Britevex.Diagnostic.Schema
   [DataContract]
   public enum InventoryInstalledType
   {
+    [EnumMember]
     WindowsRegistry = 0,
+    [EnumMember]
     COM = 1,
+    [EnumMember]
     FileSystem = 2,
+    [EnumMember]
     DerivedApplication = 3,
+    [EnumMember]
     WindowsService = 4,
+    [EnumMember]
     Process = 5,
   }
 
@@ -25,7 +31,9 @@ namespace Britevex.Diagnostic.Schema
     /// <summary>
     /// Starts at 1, so the default value 0 is neither Search nor Install.
     /// </summary>
+    [EnumMember]
     Search = 1,
+    [EnumMember]
     Install = 2,
   }
 
