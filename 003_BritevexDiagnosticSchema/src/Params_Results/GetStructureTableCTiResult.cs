@@ -17,9 +17,7 @@ namespace Britevex.Diagnostic.Schema.Params_Results
       this.StructureTableList = new List<DatabaseSchema>();
     }
 
-    /// <summary>
-    /// Unlike the other properties in this library, this list has no DataMember attribute.
-    /// </summary>
+    [DataMember]
     public List<DatabaseSchema> StructureTableList { get; set; }
   }
 }
