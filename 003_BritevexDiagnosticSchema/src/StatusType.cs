@@ -17,26 +17,32 @@ namespace Britevex.Diagnostic.Schema
         /// <summary>
         /// Elemento está OK
         /// </summary>
+        [EnumMember]
         Ok,
         /// <summary>
         /// Elemento con error
         /// </summary>
+        [EnumMember]
         Error,
         /// <summary>
         /// Elemento con hash inválido
         /// </summary>
+        [EnumMember]
         InvalidHash,
         /// <summary>
         /// Elemento es informativo
         /// </summary>
+        [EnumMember]
         Info,
         /// <summary>
         /// Elemento está faltando
         /// </summary>
+        [EnumMember]
         Missing,
         /// <summary>
         /// Elemento no está activado
         /// </summary>
+        [EnumMember]
         NotActivated,
         /// <summary>
         /// Elemento que no se pudo revisar o que conviene atender
