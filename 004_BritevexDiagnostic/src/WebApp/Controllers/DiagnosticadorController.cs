@@ -182,7 +182,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
 
                     if (systemNameAux.Equals("ComercialStartPro")) {
                         //En caso de que el sistema sea un SPRO modificamos valores en arreglos de systemlist 
-                        oneSystem.regSKey = "SOFTWARE\\WOW6432Node\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\BriteVex Comercial Start / Pro";
+                        oneSystem.regSKey = (Environment.Is64BitOperatingSystem ? "SOFTWARE\\WOW6432Node\\" : "SOFTWARE\\") + "Microsoft\\Windows\\CurrentVersion\\Uninstall\\BriteVex Comercial Start / Pro";
                         oneSystem.regValue = "DisplayVersion";
                         systemNameAux = "BriteVex Comercial Start / Pro";
                     }
@@ -358,7 +358,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
                 });
 
                 //La liusrta de resultados debe viajar ordena en base a la versión más reciente al frente
-                result = result.OrderByDescending(x => int.Parse(x.Index)).ToList();
+                result = result.OrderByDescending(x => string.Join(".", x.Version.Split('.').Select(p => p.PadLeft(10, '0'))), StringComparer.Ordinal).ToList();
 
             } catch (Exception ex) {
                 Guid idException = TrackingUtil.TrackException(new ExceptionTelemetry {
@@ -1047,6 +1047,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers {
                 List<ProductInstance> productInstance = GetProductInstance();
                 for (int i = 0; i < productInstance.Count; i++) {
                     ProductInstance instance = productInstance[i];
+                    instance.SQLInstance = instance.SQLInstance ?? string.Empty;
 
                     if (productDatabaseSize.ContainsKey(instance.SQLInstance)) {
                         int start = productDatabaseSize[instance.SQLInstance].IndexOf("(");
