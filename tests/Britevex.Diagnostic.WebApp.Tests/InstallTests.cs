@@ -92,6 +92,7 @@ namespace Britevex.Diagnostic.WebApp.Tests
 
             Assert.Contains("{\"Action\":2,\"Day\":3,\"Hour\":\"08:30\",\"SystemId\":\"" + system + "\"", scheduler);
             Assert.Matches("\"Action\":2,\"Day\":3,[^}]*\"Active\":true", scheduler);
+            Assert.Equal(409, (await Send("POST", "/Scheduler/SaveScheduler", "")).status);
         }
 
         [Fact]

@@ -338,6 +338,7 @@ namespace Britevex.Diagnostic.WebApp.Controllers
                     Timestamp = DateTime.Now,
                     SeverityLevel = SeverityLevel.Error
                 });
+                Response.StatusCode = 409;
             }
         }
         
