@@ -83,6 +83,7 @@ namespace Britevex.Diagnostic.Common
             }
             catch
             {
+                throw;
             }
         }
 
@@ -273,8 +274,15 @@ namespace Britevex.Diagnostic.Common
             var url = urlDocuments + containerID + "/" + HttpUtility.UrlEncode(fileName);
             // A new temp file is used for each call.
             var destinationFile = Path.GetTempFileName();
-            DownloadUWithURL(url, destinationFile);
-            return File.ReadAllBytes(destinationFile);
+            try
+            {
+                DownloadUWithURL(url, destinationFile);
+                return File.ReadAllBytes(destinationFile);
+            }
+            finally
+            {
+                File.Delete(destinationFile);
+            }
         }
 
         public void DownloadUWithURLByFileName(string fileName, string containerID,string destinationPath)
@@ -421,7 +429,7 @@ namespace Britevex.Diagnostic.Common
                     CreationTime = cloudBlockBlob.Properties.LastModified.Value.DateTime,
                     Name = cloudBlockBlob.Name,
                     Length = cloudBlockBlob.Properties.Length,
-                    FileExtention = cloudBlockBlob.Name.Substring(cloudBlockBlob.Name.Length - 3,3)
+                    FileExtention = Path.GetExtension(cloudBlockBlob.Name).TrimStart('.')
                 };
             }
             catch (Exception ex)
