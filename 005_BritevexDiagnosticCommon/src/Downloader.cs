@@ -45,7 +45,7 @@ namespace Britevex.Diagnostic.Common
 			}
 
 			var fileUri = new Uri(fileUrl);
-			var destinationFilePath = Path.Combine(destinationFolderPath, String.Empty);
+			var destinationFilePath = Path.Combine(destinationFolderPath, Path.GetFileName(fileUri.LocalPath));
 
 			var result = new DownloadResult() { FilePath = destinationFilePath };
 

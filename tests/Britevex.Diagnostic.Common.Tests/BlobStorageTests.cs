@@ -62,9 +62,10 @@ namespace Britevex.Diagnostic.Common.Tests
             string container = "descargas" + Guid.NewGuid().ToString("N");
             byte[] data = Encoding.ASCII.GetBytes(new string('x', 5000));
             new BlobStorageUtil(container).Upload("paquete.zip", data);
-            string destination = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".zip");
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            string destination = Path.Combine(folder, "paquete.zip");
 
-            DownloadResult result = Downloader.Download(BlobUrl + container + "/paquete.zip", destination, 2);
+            DownloadResult result = Downloader.Download(BlobUrl + container + "/paquete.zip", folder, 2);
 
             Assert.Equal(destination, result.FilePath);
             Assert.Equal(1, result.ParallelDownloads);
