@@ -112,11 +112,9 @@ namespace Britevex.Diagnostic.Common.Port
                 process.StartInfo.CreateNoWindow = true;
                 process.StartInfo.UseShellExecute = false;
                 process.Start();
-                // Output is read only after exit, so a tool writing more than the pipe buffer
-                // holds could block before exiting.
-                process.WaitForExit();
-
+                // Output is read before waiting for exit so the tool cannot stall on a full pipe.
                 string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
 
                 // Protocol is matched upper-cased, e.g. "udp" searches for "UDP port"; only the
                 // first matching line is used.
@@ -202,19 +200,18 @@ namespace Britevex.Diagnostic.Common.Port
                 process.StartInfo.CreateNoWindow = true;
                 process.StartInfo.UseShellExecute = false;
                 process.Start();
-                process.WaitForExit();
-
                 var s = process.StandardOutput.ReadToEnd()
                     .Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None);
+                process.WaitForExit();
 
                 targetString = "InstanceName " + InstanceName;
 
-                // FirstOrDefault yields 0 when the instance line is missing, so the search below
-                // then starts from the first output line and may return another instance's port.
+                // When the instance line is missing the index is past the end, so nothing is
+                // searched below and 0 is returned.
                 var ServerIndex = s
                     .Select((v, i) => new { Index = i, Value = v })
                     .Where(p => p.Value == targetString)
-                    .Select(p => p.Index).FirstOrDefault();
+                    .Select(p => p.Index).DefaultIfEmpty(s.Length).First();
 
                 // Lines from the instance header onward; the first line containing "tcp" after it
                 // is taken as this instance's port.
