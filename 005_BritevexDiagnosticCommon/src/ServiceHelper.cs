@@ -92,6 +92,7 @@ namespace Britevex.Diagnostic.Common
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(serviceURL + helpEndPoint + endPoint);
                 request.Method = "GET";
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                response.Close();
             }
             catch (Exception ex)
             {
@@ -110,7 +111,7 @@ namespace Britevex.Diagnostic.Common
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(serviceURL);
                 request.Method = "GET";
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 if (response.StatusCode == expectedStatusCode)
                 {
                     return true;
@@ -259,14 +260,14 @@ namespace Britevex.Diagnostic.Common
             }
             else if (parameters.method == RequestMethods.POST)
             {
-                // POST parameters become a flat JSON object of string values, not escaped, e.g.
+                // POST parameters become a flat JSON object of escaped string values, e.g.
                 // {"x":"1","y":"2"}.
                 string _joinChar = "";
                 _jsonParams = "{";
 
                 foreach (KeyValuePair<string, string> param in parameters.parameters)
                 {
-                    string _joinedParameter = _joinChar + "\"" + param.Key + "\"" + ":" + "\"" + param.Value + "\"";
+                    string _joinedParameter = _joinChar + JsonConvert.ToString(param.Key) + ":" + JsonConvert.ToString(param.Value);
                     _joinChar = ",";
                     _jsonParams += _joinedParameter;
                 }
