@@ -571,13 +571,13 @@ namespace Britevex.Diagnostic.Common.WindowsRegistry
 
                 // A missing subkey makes the key null, and GetAccessControl then throws, which is
                 // rethrown.
-                using (RegistryKey sk = rk.OpenSubKey(subKey))
+                using (RegistryKey sk = rk.OpenSubKey(subKey, RegistryKeyPermissionCheck.ReadWriteSubTree, RegistryRights.ReadPermissions | RegistryRights.ChangePermissions))
                 {
                     var rs = sk.GetAccessControl();
                     // InheritOnly with ContainerInherit applies full control to child keys only,
                     // not to the key the rule is added to.
                     rs.AddAccessRule(new RegistryAccessRule(user, RegistryRights.FullControl, InheritanceFlags.ContainerInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
-                    rk.SetAccessControl(rs);
+                    sk.SetAccessControl(rs);
                     result = true;
                 }
 
