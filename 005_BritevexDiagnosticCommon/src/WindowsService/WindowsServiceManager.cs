@@ -53,12 +53,12 @@ namespace Britevex.Diagnostic.Common.WindowsService
         {
             try
             {
-                // Every failure is swallowed here, so callers cannot tell whether the restart
-                // worked.
+                // Failures are passed on to the caller.
                 obj.RestartService(name, miliseconds);
             }
-            catch (Exception e)
+            catch (Exception)
             {
+                throw;
               
             }
         }
@@ -87,13 +87,17 @@ namespace Britevex.Diagnostic.Common.WindowsService
                     // they are, and an unknown name does nothing.
                     if (GetStatus(name) == ServiceControllerStatus.Stopped)
                     {
-                        // The bool result is dropped, so a start that times out goes unnoticed.
-                        obj.StartService(name, miliseconds);
+                        // A start that fails or times out is reported to the caller.
+                        if (!obj.StartService(name, miliseconds))
+                        {
+                            throw new InvalidOperationException(string.Format("No se pudo iniciar el servicio {0}", name));
+                        }
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
+                throw;
                
             }
         }
@@ -107,12 +111,16 @@ namespace Britevex.Diagnostic.Common.WindowsService
         {
             try
             {
-                // Exceptions from StopService, including timeouts, are swallowed here, and its
-                // bool result is dropped.
-                obj.StopService(name, miliseconds);
+                // Exceptions from StopService, including timeouts, and a false result are
+                // passed on to the caller.
+                if (!obj.StopService(name, miliseconds))
+                {
+                    throw new InvalidOperationException(string.Format("No se pudo detener el servicio {0}", name));
+                }
             }
-            catch (Exception e)
+            catch (Exception)
             {
+                throw;
                
             }
         }
