@@ -338,8 +338,8 @@ namespace Britevex.Diagnostic.Common
                     // binpath= "<path>" DisplayName= "Svc"  start= auto. The service always gets
                     // automatic start.
                     p.StartInfo.Arguments = string.Format("create \"{0}\" binpath= \"{1}\" DisplayName= \"{2}\" {3} start= auto", EscapeArgument(serviceName), EscapeArgument(installerPathWithName), EscapeArgument(displayName),depend);
-                    p.StartInfo.UseShellExecute = false;
-                    p.StartInfo.RedirectStandardOutput = true;
+                    p.StartInfo.UseShellExecute = true;
+                    p.StartInfo.RedirectStandardOutput = false;
                     p.StartInfo.Verb = "runas";
                     p.Start();
                     p.WaitForExit();
@@ -389,8 +389,8 @@ namespace Britevex.Diagnostic.Common
                 {
                     p.StartInfo.FileName = "sc";
                     p.StartInfo.Arguments = string.Format("delete \"{0}\"", EscapeArgument(serviceName));
-                    p.StartInfo.UseShellExecute = false;
-                    p.StartInfo.RedirectStandardOutput = true;
+                    p.StartInfo.UseShellExecute = true;
+                    p.StartInfo.RedirectStandardOutput = false;
                     p.StartInfo.Verb = "runas";
                     p.Start();
                     p.WaitForExit();
