@@ -61,6 +61,18 @@ namespace EstructuraJSONs.Tests
         }
 
         [Fact]
+        public void FixedPart_OfAnEmployeeHiredAfterTheApplicationDateIsZero()
+        {
+            var emp = Empleados();
+            emp["Empleados"][0]["Fechaalta"] = "15/07/2024";
+
+            var fija = Sbc(Generales(), emp)["ResultadoCalculoSBC"][0]["SBCParteFija"];
+
+            Assert.Equal(0m, (decimal)fija["SBCParteFijaNuevo"]);
+            Assert.False((bool)fija["AplicaModificacion"]);
+        }
+
+        [Fact]
         public void FixedPart_ProratesTheBenefitTablesInForceOverTheAnniversaryYear()
         {
             var g = Generales();

@@ -95,7 +95,7 @@ namespace nomSbcModule
                 aEmpleado.CodigoEmpleado = aEmpleado.CodigoEmpleado;
 
                 //Antigüedad menor a 0
-                if (jsonEmpleadoParteFija.Antiguedad < 0)
+                if (lcAntiguedad < 0)
                 {
                     jsonEmpleadoParteFija.Antiguedad = 0;
                     jsonEmpleadoParteFija.DiasVacaciones = 0;
@@ -266,7 +266,7 @@ namespace nomSbcModule
                     // changed.
                     if (llEjercicioVigente != Convert.ToDateTime(aFechaReingreso).Year)
                     {
-                        DateTime ldtFechaAux = new DateTime(aFechaFinPeriodo.Year, Convert.ToDateTime(aFechaReingreso).Month, Convert.ToDateTime(aFechaReingreso).Day);
+                        DateTime ldtFechaAux = new DateTime(aFechaFinPeriodo.Year, Convert.ToDateTime(aFechaReingreso).Month, 1).AddDays(Convert.ToDateTime(aFechaReingreso).Day - 1);
                         if (ldtFechaEntradaEnVigor <= ldtFechaAux && ldtFechaAplicacion >= ldtFechaAux)
                             jsonEmpleadoParteFija.CambioAntiguedad = true;
                         else
