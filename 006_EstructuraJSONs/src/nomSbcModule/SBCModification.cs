@@ -153,11 +153,10 @@ namespace nomSbcModule
         {
             Decimal topeUMA;
             int estatusBimestre;
-            // The bimester dates are parsed, formatted as dd/MM/yyyy and parsed again with the
-            // current culture, which drops the time part. The round trip only gives the same date
-            // when the current culture also reads day before month.
-            DateTime fechaInicioBimestre1 = Convert.ToDateTime(Convert.ToDateTime(jsonGeneralesModSbc.Generales.Parametros.InfoBimestre.FechaInicio).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
-            DateTime fechaFinBimestre1 = Convert.ToDateTime(Convert.ToDateTime(jsonGeneralesModSbc.Generales.Parametros.InfoBimestre.FechaFin).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
+            // The bimester dates are parsed day before month, formatted as dd/MM/yyyy and parsed
+            // again day before month, which drops the time part.
+            DateTime fechaInicioBimestre1 = Convert.ToDateTime(Convert.ToDateTime(jsonGeneralesModSbc.Generales.Parametros.InfoBimestre.FechaInicio, CultureInfo.GetCultureInfo("es-MX")).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), CultureInfo.GetCultureInfo("es-MX"));
+            DateTime fechaFinBimestre1 = Convert.ToDateTime(Convert.ToDateTime(jsonGeneralesModSbc.Generales.Parametros.InfoBimestre.FechaFin, CultureInfo.GetCultureInfo("es-MX")).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), CultureInfo.GetCultureInfo("es-MX"));
             JsonResultadoCalculoSBC jsonResultadoCalculoSBC = new JsonResultadoCalculoSBC();
             jsonResultadoCalculoSBC.EstatusGeneralCode = 1;
             jsonResultadoCalculoSBC.EstatusGeneralError = "";
@@ -428,7 +427,7 @@ namespace nomSbcModule
                 {
                     SBCTopado = aEmpleado.SueldoIntegrado + aEmpleado.SueldoVariable;
                     // When both dates are equal, the variable salary's date is used.
-                    fecha = Convert.ToDateTime(aEmpleado.FechaSueldoIntegrado) > Convert.ToDateTime(aEmpleado.FechaSueldoVariable) ? aEmpleado.FechaSueldoIntegrado : aEmpleado.FechaSueldoVariable;
+                    fecha = Convert.ToDateTime(aEmpleado.FechaSueldoIntegrado, CultureInfo.GetCultureInfo("es-MX")) > Convert.ToDateTime(aEmpleado.FechaSueldoVariable, CultureInfo.GetCultureInfo("es-MX")) ? aEmpleado.FechaSueldoIntegrado : aEmpleado.FechaSueldoVariable;
                 }
 
                 var topeUMA = Tools.CalculaTopeUMAS(jsonGeneralesModSbc, fecha);
