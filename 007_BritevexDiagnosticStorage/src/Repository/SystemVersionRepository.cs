@@ -91,8 +91,13 @@ namespace Britevex.Diagnostic.Storage.Repository
                     }
                 }
 
-                // Runs even when no version was found; systemVersion is then null and reading
-                // SystemId throws, which the catch below rethrows to the caller.
+                // When no version was found there is nothing more to load, so the empty result is
+                // returned.
+                if (systemVersion == null)
+                {
+                    return getted;
+                }
+
                 var getedSystem = britevexDiagnosticContextSql.System.FirstOrDefault(x => x.ID == systemVersion.SystemId);
 
                 if (getedSystem != null)
@@ -109,7 +114,7 @@ namespace Britevex.Diagnostic.Storage.Repository
                 }
 
                 // Uses systemVersion.ID rather than ID; the two match whenever this line is
-                // reached, since a null version has already thrown above.
+                // reached, since a null version has already returned above.
                 var InstallerProductList = britevexDiagnosticContextSql.InstallerProduct.Where(x => x.SystemVersionId == systemVersion.ID).ToList();
 
                 if (InstallerProductList.Count != 0)
