@@ -120,7 +120,7 @@ namespace IWCDelivery
             catch(StorageException exception)
             {
                 LoggerMessage<Delivery>.loggerCritical(MethodBase.GetCurrentMethod().Name, exception.Message, this);
-                var resultMessag = JsonConvert.SerializeObject(ErrorHandlerService<Delivery>.defaultException(MethodBase.GetCurrentMethod().Name, exception.Message, this));
+                var resultMessag = JsonConvert.SerializeObject(exception.details);
                 byte[] resultBytes = Encoding.UTF8.GetBytes(resultMessag);
 
                 WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.BadRequest;

@@ -30,16 +30,16 @@ namespace IWCDelivery.Tests
         }
 
         [Theory]
-        [InlineData("otro", "clave", "SendEmail - Es requerido un dominio existente en la configuración del ADD")]
-        [InlineData("Local", "c", "SendEmail - SendEmail - Se requiere un usuario y contraseña válidos para el envío de correos")]
-        public async Task SendEmail_RejectsUnknownDomainAndShortPassword(string domain, string password, string message)
+        [InlineData("otro", "clave", "Es requerido un dominio existente en la configuración del ADD", "Es requerido un dominio existente en la configuración del ADD")]
+        [InlineData("Local", "c", "SendEmail - Se requiere un usuario y contraseña válidos para el envío de correos", "Se requiere un usuario y contraseña válidos para el envío de correos")]
+        public async Task SendEmail_RejectsUnknownDomainAndShortPassword(string domain, string password, string message, string clientMessage)
         {
             var response = await _host.Post("SendEmail/" + domain, ("{'from':'ana@example.com','to':'luis@example.com','emailConfiguration':{'userName':'ana@example.com','password':'" + password + "'}}").Replace('\'', '"'));
 
             Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
             var body = JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement;
             Assert.Equal(message, body.GetProperty("message").GetString());
-            Assert.Equal("Error al realizar el proceso", body.GetProperty("clientMessage").GetString());
+            Assert.Equal(clientMessage, body.GetProperty("clientMessage").GetString());
         }
 
         [Fact]
