@@ -156,7 +156,11 @@ namespace IWCDelivery.Repository
             if (dt.Rows.Count > 0)
             {
                 var templateType = FieldOrDefault<string>(dt.Rows[0], "Type_Otro") != null ? dt.Rows[0]["Type_Otro"].ToString() : string.Empty;
-                aFormatoReporte = TemplateManager.Instance.getTemplate(templateType);
+                var template = TemplateManager.Instance.getTemplate(templateType);
+                if (!string.IsNullOrEmpty(template))
+                {
+                    aFormatoReporte = template;
+                }
                 lfolder = @"Contabilidad\";
             }
             return dt.Rows.Count > 0;
@@ -168,7 +172,11 @@ namespace IWCDelivery.Repository
             if (dt.Rows.Count > 0)
             {     
                 var templateType = FieldOrDefault<string>(dt.Rows[0], "Type_Otro") != null ? dt.Rows[0]["Type_Otro"].ToString() : string.Empty;
-                aFormatoReporte = TemplateManager.Instance.getTemplate(templateType);                
+                var template = TemplateManager.Instance.getTemplate(templateType);
+                if (!string.IsNullOrEmpty(template))
+                {
+                    aFormatoReporte = template;
+                }
                 lfolder = templateType.Equals("Retenciones") ? @"Bancos\" : @"Comercial\";                
             }
             return dt.Rows.Count > 0;
