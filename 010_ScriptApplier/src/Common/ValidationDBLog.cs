@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Diagnostics;
 using System.Reflection;
 using SaciLog;
 
@@ -58,14 +57,7 @@ namespace ScriptApplier.Common
         private static string getTmpPath()
         {
             string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            SetFullAccessPermissionsForEveryone(assemblyPath);
             return Path.Combine(assemblyPath, "ValidationDBLog.txt");
-        }
-
-        private static void SetFullAccessPermissionsForEveryone(string directoryPath)
-        {
-            Process process = Process.Start(Path.Combine(directoryPath, "permissions.bat"), @"""" + directoryPath + @"""");
-            process.WaitForExit();
         }
     }
 }
