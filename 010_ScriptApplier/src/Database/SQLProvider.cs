@@ -286,16 +286,18 @@ namespace ScriptApplier.Database
 
         public DataTable getSQLResultTable(string databaseName, string query)
         {
+            string previousDataBase = _dataBase;
             _dataBase = databaseName; 
             if (!connectDB())
             {
+                _dataBase = previousDataBase;
                 string msg = string.Format("No se pudo establecer conexión con la instancia {0} de SQL Server", _server);
                 ScriptApplierLog<SQLProvider>.loggerCritital(MethodBase.GetCurrentMethod().Name, msg, this);
                 return null;
             }
 
             DataTable result = execQueryWithResult(query);
-            _dataBase = "DB_Directory";  
+            _dataBase = previousDataBase;  
             return result;
         }
 
