@@ -55,7 +55,7 @@ namespace ScriptApplier.MapConfig
                 string _filename = ParameterStatic.fileScript.inventoryFile;
                 string pathFileName = string.Format("{0}.{1}.{2}", _assembly.GetName().Name, ParameterStatic.folderTemplates.mainFolder, _filename);
                 // A missing resource yields a null stream, the StreamReader constructor throws,
-                // and the map stays empty with only a log entry.
+                // and the map is reset before the logged error is rethrown.
                 using (Stream stream = _assembly.GetManifestResourceStream(pathFileName))
 
                 using (StreamReader strm = new StreamReader(stream))
@@ -80,6 +80,8 @@ namespace ScriptApplier.MapConfig
             catch (Exception e)
             {
                 ScriptApplierLog<DictionaryMapScripts>.loggerCritital(MethodBase.GetCurrentMethod().Name, e.Message, this);
+                _dictionaryMap = new DictionaryMap();
+                throw;
             }
         }
 
