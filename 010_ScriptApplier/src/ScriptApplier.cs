@@ -326,6 +326,8 @@ namespace ScriptApplier
             // El empaquetado viene en minúsculas
             String folder = ParameterStatic.folderTemplates.DBDirectory;
             String instance = ParameterStatic.folderTemplates.DB_Directory;
+            // Se elimina cualquier respaldo previo para que solo se restaure el de esta ejecución.
+            deleteTempBackup(folder, instance);
             // optionStep: 0 - nada, 1-todo correcto, 2-fix, 3-apply, default-error.
             int optionStep = 0;
             if (!dbProvider.existsDB(instance))
@@ -508,9 +510,10 @@ namespace ScriptApplier
         {
             // Ruta del ejecutable
             string mCurrentPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            // Con full acces WRITE/READ
-            SetFullAccessPermissionsForEveryone(mCurrentPath);
             String folderPath = Path.Combine(mCurrentPath, "tempBackupDB");
+            // Con full acces WRITE/READ
+            Directory.CreateDirectory(folderPath);
+            SetFullAccessPermissionsForEveryone(folderPath);
             // Ruta
             String folderbckp = Path.Combine(folderPath, folder);
             //Nombre de la DB
