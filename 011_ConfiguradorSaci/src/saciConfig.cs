@@ -1324,7 +1324,7 @@ namespace ConfiguradorSaci
                                         {
                                             selectIP.mIPADDItem(ip.Address.ToString());
                                         }
-                                        IPAddressSelected = ipList[0].Address.ToString();
+                                        IPAddressSelected = ipList.Count > 0 ? ipList[0].Address.ToString() : string.Empty;
                                         selectIP.mIPADDtext(IPAddressSelected);
                                         selectIP.ShowDialog();
                                         tmpAdrs = IPAddressSelected;
@@ -1690,6 +1690,7 @@ namespace ConfiguradorSaci
                         {
                             binaryFolder = (string)Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Wow6432Node\\Computación en Acción, SA CV\\AdminPAQ\\", vKeyDatos, null);
                         }
+                        if (binaryFolder == null) { strB.Append(line + "\r\n"); continue; }
                         if (binaryFolder[binaryFolder.Length - 1] != '\\') { binaryFolder = binaryFolder + "\\"; }
                         fline = "    <add key=\"rutaEmpresas\" value=\"" + binaryFolder + "\"/>";
                         strB.Append(fline + "\r\n");
@@ -1773,7 +1774,7 @@ namespace ConfiguradorSaci
                 binaryFolder = (string)Registry.GetValue(pathBinaryServer, binaryKey, null);
                 if (binaryFolder == null)
                 {
-                    binaryFolder = (string)Registry.GetValue(pathBinaryServer, binaryKey, null);
+                    binaryFolder = (string)Registry.GetValue(pathBinaryServer.Replace("\\SOFTWARE\\", "\\SOFTWARE\\Wow6432Node\\"), binaryKey, null);
                 }
                 if (File.Exists(Path.Combine(binaryFolder, vKeyDataADD + vKeyDataFiscal)))
                 {

@@ -43,7 +43,7 @@ namespace ConfiguradorSaci.Tests
 
         /// <summary>
         /// Without an installation type the address comes from the machine's network cards: the
-        /// only one found is used; with more, the IP dialog waits for the user.
+        /// only one found is used; with none or more, the IP dialog waits for the user.
         /// </summary>
         [Fact]
         public void Configura_TakesTheAddressOfTheMachineOrAsksForIt()
@@ -61,13 +61,13 @@ namespace ConfiguradorSaci.Tests
                 {
                     if (process.WaitForExit(30000))
                     {
-                        Assert.True(addresses.Count <= 1, "the IP dialog did not wait for a choice");
-                        Assert.Equal("http://" + addresses.SingleOrDefault() + ":[port]/temporally/", AppSetting(server["Saci.config"], "temporallyUri"));
+                        Assert.True(addresses.Count == 1, "the IP dialog did not wait for a choice");
+                        Assert.Equal("http://" + addresses.Single() + ":[port]/temporally/", AppSetting(server["Saci.config"], "temporallyUri"));
                     }
                     else
                     {
                         process.Kill(true);
-                        Assert.True(addresses.Count > 1, "InstallConfig_FP did not end");
+                        Assert.True(addresses.Count != 1, "InstallConfig_FP did not end");
                         Assert.Contains("10.0.0.5", server["Saci.config"]);
                     }
                 }
