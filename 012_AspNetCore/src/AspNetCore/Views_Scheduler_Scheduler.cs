@@ -425,6 +425,11 @@ WriteAttributeValue("", 16917, Resource.btnSaveConfiguration, 16917, 30, false);
             data: { 'system': $('#combobox :selected').val() },
             contentType: ""application/json"",
             success: function (model) {
+                $.each(ActiveDayInstall, function (index, value) {
+                    $(value).prop(""checked"", false);
+                    $(HourDayInstall[index]).val("""");
+                    $(HourDayInstall[index]).attr(""disabled"", true);
+                });
                 //Hora programada dia por dia y dia checkbox activo/inactivo.
                 $.each(model.Scheduler, function (index, item) {
                     //Búsqueda de actualizaciones.
