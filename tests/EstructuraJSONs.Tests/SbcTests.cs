@@ -61,6 +61,18 @@ namespace EstructuraJSONs.Tests
         }
 
         [Fact]
+        public void Sbc_OnAMonthFirstCulture_StillReadsTheDatesDayFirst()
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+
+            var r = Sbc(Generales(), Empleados());
+
+            Assert.Equal(1, (int)r["EstatusGeneralCode"]);
+            Assert.Equal(525.34m, (decimal)r["ResultadoCalculoSBC"][0]["SBCNuevo"]);
+            Assert.Equal(440.27m, (decimal)r["ResultadoCalculoSBC"][1]["SBCNuevo"]);
+        }
+
+        [Fact]
         public void FixedPart_OfAnEmployeeHiredAfterTheApplicationDateIsZero()
         {
             var emp = Empleados();

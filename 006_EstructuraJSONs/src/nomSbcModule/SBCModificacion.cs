@@ -56,13 +56,13 @@ namespace nomSbcModule
                 llEjercicioVigente = (int)aJsonGeneralesModSbc.Generales.Parametros.InfoBimestre.EjercicioSeleccionado;
                 llGetDiasAnioProm = (int)aJsonGeneralesModSbc.Generales.Parametros.OpcionDiasVacaciones;
 
-                // Round-trips through a dd/MM/yyyy string to drop the time part; the reparse uses
-                // the current culture, so it depends on that culture reading day first.
-                ldtFechaAplicacion = Convert.ToDateTime(Convert.ToDateTime(aJsonGeneralesModSbc.Generales.Parametros.FechaAplicacion).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
+                // Round-trips through a dd/MM/yyyy string to drop the time part; both parses read
+                // day before month.
+                ldtFechaAplicacion = Convert.ToDateTime(Convert.ToDateTime(aJsonGeneralesModSbc.Generales.Parametros.FechaAplicacion, CultureInfo.GetCultureInfo("es-MX")).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), CultureInfo.GetCultureInfo("es-MX"));
                 // Status "A" uses the hire date; any other status uses the rehire date.
-                ldtFechaIngreso = aEmpleado.EstadoEmpleado == "A" ? Convert.ToDateTime(aEmpleado.Fechaalta) : Convert.ToDateTime(aEmpleado.Fechareingreso);
-                ldtFechaEntradaEnVigor = Convert.ToDateTime(Convert.ToDateTime(aJsonGeneralesModSbc.Generales.Parametros.InfoBimestre.FechaInicio).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
-                ldtFAnivAux = Convert.ToDateTime(Convert.ToDateTime(aJsonGeneralesModSbc.Generales.Parametros.FechaFinPeriodoVig).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
+                ldtFechaIngreso = aEmpleado.EstadoEmpleado == "A" ? Convert.ToDateTime(aEmpleado.Fechaalta, CultureInfo.GetCultureInfo("es-MX")) : Convert.ToDateTime(aEmpleado.Fechareingreso, CultureInfo.GetCultureInfo("es-MX"));
+                ldtFechaEntradaEnVigor = Convert.ToDateTime(Convert.ToDateTime(aJsonGeneralesModSbc.Generales.Parametros.InfoBimestre.FechaInicio, CultureInfo.GetCultureInfo("es-MX")).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), CultureInfo.GetCultureInfo("es-MX"));
+                ldtFAnivAux = Convert.ToDateTime(Convert.ToDateTime(aJsonGeneralesModSbc.Generales.Parametros.FechaFinPeriodoVig, CultureInfo.GetCultureInfo("es-MX")).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), CultureInfo.GetCultureInfo("es-MX"));
 
                 // In anniversary mode seniority is measured up to the end of the current period
                 // instead of the application date.
@@ -264,9 +264,9 @@ namespace nomSbcModule
                     // year, falls between the bimester start and the application date; if the
                     // rehire year equals the current fiscal year, seniority is never treated as
                     // changed.
-                    if (llEjercicioVigente != Convert.ToDateTime(aFechaReingreso).Year)
+                    if (llEjercicioVigente != Convert.ToDateTime(aFechaReingreso, CultureInfo.GetCultureInfo("es-MX")).Year)
                     {
-                        DateTime ldtFechaAux = new DateTime(aFechaFinPeriodo.Year, Convert.ToDateTime(aFechaReingreso).Month, 1).AddDays(Convert.ToDateTime(aFechaReingreso).Day - 1);
+                        DateTime ldtFechaAux = new DateTime(aFechaFinPeriodo.Year, Convert.ToDateTime(aFechaReingreso, CultureInfo.GetCultureInfo("es-MX")).Month, 1).AddDays(Convert.ToDateTime(aFechaReingreso, CultureInfo.GetCultureInfo("es-MX")).Day - 1);
                         if (ldtFechaEntradaEnVigor <= ldtFechaAux && ldtFechaAplicacion >= ldtFechaAux)
                             jsonEmpleadoParteFija.CambioAntiguedad = true;
                         else
@@ -390,7 +390,7 @@ namespace nomSbcModule
                 for (int i = 0; i < lJsonGeneralesModSbc.Generales.Tablas[0].Prestaciones[0].Tablas.Length; i++)
                 {
                     if (lJsonGeneralesModSbc.Generales.Tablas[0].Prestaciones[0].Tablas[i].IdTablaPrestacion == Convert.ToString(aIdTablaPrestacion)
-                        && aFechaIniPeriodoVig >= Convert.ToDateTime(lJsonGeneralesModSbc.Generales.Tablas[0].Prestaciones[0].Tablas[i].Fechavigencia))
+                        && aFechaIniPeriodoVig >= Convert.ToDateTime(lJsonGeneralesModSbc.Generales.Tablas[0].Prestaciones[0].Tablas[i].Fechavigencia, CultureInfo.GetCultureInfo("es-MX")))
                     {
                         prestacion.FechaVigencia = lJsonGeneralesModSbc.Generales.Tablas[0].Prestaciones[0].Tablas[i].Fechavigencia;
                         for (int j = 0; j < lJsonGeneralesModSbc.Generales.Tablas[0].Prestaciones[0].Tablas[i].Renglones.Length; j++)
@@ -438,11 +438,11 @@ namespace nomSbcModule
             {
                 for (int i = 0; i < ajsonGeneralesModSbc.Generales.Tablas[0].Prestaciones[0].Tablas.Length; i++)
                 {
-                    DateTime ldtFechaVigencia = Convert.ToDateTime(ajsonGeneralesModSbc.Generales.Tablas[0].Prestaciones[0].Tablas[i].Fechavigencia);
+                    DateTime ldtFechaVigencia = Convert.ToDateTime(ajsonGeneralesModSbc.Generales.Tablas[0].Prestaciones[0].Tablas[i].Fechavigencia, CultureInfo.GetCultureInfo("es-MX"));
                     if (ajsonGeneralesModSbc.Generales.Tablas[0].Prestaciones[0].Tablas[i].IdTablaPrestacion == Convert.ToString(aIdTablaPrestacion)
                         && alFechaAplicacion >= ldtFechaVigencia)
                     {
-                        ldtFechaIniPeriodoVig = Convert.ToDateTime(ajsonGeneralesModSbc.Generales.Tablas[0].Prestaciones[0].Tablas[i].Fechavigencia);
+                        ldtFechaIniPeriodoVig = Convert.ToDateTime(ajsonGeneralesModSbc.Generales.Tablas[0].Prestaciones[0].Tablas[i].Fechavigencia, CultureInfo.GetCultureInfo("es-MX"));
                     }
                 }
             }

@@ -188,9 +188,9 @@ namespace nomSbcModule
 
                 TopaSueldosActuales(jsonEmpleadoSBC, jsonEmpleadosMsbc.Empleados[i], jsonGeneralesModSbc);
 
-                // The start of the current period is parsed with Convert.ToDateTime and the
-                // current culture, not with the dd/MM/yyyy ParseExact used elsewhere.
-                jsonEmpleadoSBC.SBCParteFija = PercepcionesFijas.CalculaSBCParteFija(jsonGeneralesModSbc, jsonEmpleadosMsbc.Empleados[i], topeUMA, fechaInicioBimestre1, fechaFinBimestre1, Convert.ToDateTime(jsonGeneralesModSbc.Generales.Parametros.FechaInicioPeriodoVig), jsonGeneralesModSbc.Generales.Parametros.RespetarSbcInc, jsonEmpleadoSBC.FechaAltaReingreso);
+                // The start of the current period is parsed with Convert.ToDateTime day before
+                // month, not with the dd/MM/yyyy ParseExact used elsewhere.
+                jsonEmpleadoSBC.SBCParteFija = PercepcionesFijas.CalculaSBCParteFija(jsonGeneralesModSbc, jsonEmpleadosMsbc.Empleados[i], topeUMA, fechaInicioBimestre1, fechaFinBimestre1, Convert.ToDateTime(jsonGeneralesModSbc.Generales.Parametros.FechaInicioPeriodoVig, CultureInfo.GetCultureInfo("es-MX")), jsonGeneralesModSbc.Generales.Parametros.RespetarSbcInc, jsonEmpleadoSBC.FechaAltaReingreso);
 
                 jsonEmpleadoSBC.SBCParteVariable = PercepcionesVariables.CalculaSBCParteVariable(jsonEmpleadosMsbc.Empleados[i], jsonGeneralesModSbc.Generales.Parametros, topeUMA, estatusBimestre, jsonEmpleadoSBC.FechaAltaReingreso);
 

@@ -7,6 +7,7 @@ using System.Security;
 using Newtonsoft.Json;
 using System.IO.Compression;
 using System.Linq;
+using System.Globalization;
 using ModSBC.Entidades;
 using Newtonsoft.Json.Linq;
 using EstructuraJSONs;
@@ -320,14 +321,14 @@ namespace nomSbcModule
         }
 
         /// <summary>
-        /// Uses the current culture and accepts null. This is looser than the dd/MM/yyyy ParseExact
+        /// Reads day before month and accepts null. This is looser than the dd/MM/yyyy ParseExact
         /// used when calculating.
         /// </summary>
         static bool IsValidDate(string sDate)
         {
             try
             {
-                Convert.ToDateTime(sDate);
+                Convert.ToDateTime(sDate, CultureInfo.GetCultureInfo("es-MX"));
                 return true;
             }
             catch
