@@ -43,7 +43,9 @@ namespace Britevex.Diagnostic.Core.Diagnostic
             string remote = new WebClient().DownloadString(ConfigUtil.Get("RemotePathConector") + "/package.json");
             string local = File.Exists(Path.Combine(ConectorPath, "package.json")) ? File.ReadAllText(Path.Combine(ConectorPath, "package.json")) : "{\"version\":\"0\"}";
 
-            return int.Parse(JObject.Parse(remote)["version"].ToString().Replace(".", "")) > int.Parse(JObject.Parse(local)["version"].ToString().Replace(".", ""));
+            Version.TryParse(JObject.Parse(remote)["version"].ToString(), out Version versionNew);
+            Version.TryParse(JObject.Parse(local)["version"].ToString(), out Version versionCurrent);
+            return versionNew != null && versionNew > (versionCurrent ?? new Version());
         }
 
         /// <summary>
