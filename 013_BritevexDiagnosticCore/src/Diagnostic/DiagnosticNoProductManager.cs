@@ -85,13 +85,7 @@ namespace Britevex.Diagnostic.Core.Diagnostic
 
                 GetBaseLineResult baseLine = JsonConvert.DeserializeObject<GetBaseLineResult>(ServiceHelper.CallRestService(GetBaseLineUrl + systemVersionId, RestMethod.GET));
 
-                using (BaseSystemLocalRepository systemRepository = new BaseSystemLocalRepository())
-                {
-                    if (systemRepository.Get(baseLine.System.ID) == null)
-                    {
-                        systemRepository.Create(baseLine.System);
-                    }
-                }
+                CreateIfMissing(new BaseSystemLocalRepository(), baseLine.System);
 
                 Save(new SystemVersionUpdateLocalRepository(), baseLine.SystemVersionUpdate);
                 // Uno por uno, para que se lean en el orden de la línea base.
@@ -102,21 +96,8 @@ namespace Britevex.Diagnostic.Core.Diagnostic
 
                 foreach (BaseLineResult item in baseLine.BaseLineList)
                 {
-                    using (ComponentLocalRepository componentRepository = new ComponentLocalRepository())
-                    {
-                        if (componentRepository.Get(item.Component.ID) == null)
-                        {
-                            componentRepository.Create(item.Component);
-                        }
-                    }
-
-                    using (ComponentVersionLocalRepository componentVersionRepository = new ComponentVersionLocalRepository())
-                    {
-                        if (componentVersionRepository.Get(item.ComponentVersion.ID) == null)
-                        {
-                            componentVersionRepository.Create(item.ComponentVersion);
-                        }
-                    }
+                    CreateIfMissing(new ComponentLocalRepository(), item.Component);
+                    CreateIfMissing(new ComponentVersionLocalRepository(), item.ComponentVersion);
 
                     BaseLineDetails details = item.BaseLineDetails;
                     Save(new SystemComponentLocalRepository(), new List<SystemComponent> { item.SystemComponent });
@@ -148,6 +129,17 @@ namespace Britevex.Diagnostic.Core.Diagnostic
             using ((IDisposable)repository)
             {
                 repository.Create(items);
+            }
+        }
+
+        private static void CreateIfMissing<T>(IRepository<T> repository, T item) where T : BaseEntity
+        {
+            using ((IDisposable)repository)
+            {
+                if (repository.Get(item.ID) == null)
+                {
+                    repository.Create(item);
+                }
             }
         }
 
