@@ -47,6 +47,7 @@ namespace Britevex.Diagnostic.Schema
         /// <summary>
         /// Elemento que no se pudo revisar o que conviene atender
         /// </summary>
+        [EnumMember]
         Warning,
     }
 }
