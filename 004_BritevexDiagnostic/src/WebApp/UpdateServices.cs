@@ -252,15 +252,16 @@ namespace Britevex.Diagnostic.WebApp
                                             var m = JsonConvert.DeserializeObject<dataModel>(jsonString);
 
                                             // The notice is suppressed when the stored hour equals
-                                            // this pass's slot; the file is written only when it
-                                            // is missing and is never updated.
+                                            // this pass's slot; otherwise the file is (re)written
+                                            // with the slot.
                                             if (m.Hour == hrValidarTemp)
                                             {
                                                 validar = false;
                                             }
                                         }
                                     }
-                                    else
+
+                                    if (validar)
                                     {
                                         var _data = new dataModel
                                         {
