@@ -225,7 +225,7 @@ namespace ConfiguradorSaci
             ProcessStartInfo procStart = new ProcessStartInfo();
             string straddr = Path.Combine(appPath, directoryName);
             procStart.FileName = "cmd.exe";
-            procStart.Arguments = "/c cacls \"" + straddr + "\" /t /e /p Everyone:f &&cacls \"" + straddr + "\" /t /e /p Todos:f";
+            procStart.Arguments = "/c cacls \"" + straddr + "\" /t /e /p Everyone:r &&cacls \"" + straddr + "\" /t /e /p Todos:r";
             procStart.Verb = "runas";
             proc.StartInfo = procStart;
             proc.Start();
