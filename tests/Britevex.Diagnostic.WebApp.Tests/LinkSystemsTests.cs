@@ -124,6 +124,7 @@ namespace Britevex.Diagnostic.WebApp.Tests
         [InlineData("abc", "El password no cumple con las caracteristicas requeridas")]
         [InlineData("Abcdef12;x", "El password contiene caracteres invalidos")]
         [InlineData("Abcdef12$x", null)]
+        [InlineData("Ab#cdef12\\\\x", null)]
         public async Task SqlPasswordIsCheckedByStructureThenCharacters(string password, string message)
         {
             JToken response = await Call("POST", "/api/LinkSystems/ValidateSQLPassword", "{\"Password\":\"" + password + "\"}");
@@ -136,6 +137,8 @@ namespace Britevex.Diagnostic.WebApp.Tests
         public async Task SqlConnectionFailsWithoutSqlServer()
         {
             Assert.False((bool)await Call("POST", "/api/LinkSystems/CheckSQLConnection/", "{\"IpServer\":\"127.0.0.1\",\"Instance\":\"VELRILOR\",\"User\":\"sa\",\"Password\":\"x\",\"Product\":\"Contabilidad\",\"Data\":\"false\"}"));
+            // A check that throws (here on a request without parameters) reports no connection.
+            Assert.False((bool)await Call("POST", "/api/BaseLineLocal/CheckSQLConnection", "null"));
         }
 
         [Fact]

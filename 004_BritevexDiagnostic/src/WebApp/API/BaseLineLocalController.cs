@@ -1701,7 +1701,7 @@ namespace Britevex.Diagnostic.WebApp.API
         [HttpPost, Route("CheckSQLConnection")]
         public JsonResult CheckSQLConnection([FromBody] GetCheckSQLConnectionParams param)
         {
-            bool response = true;
+            bool response = false;
             try
             {
                 if (!param.omitUrlDecode)

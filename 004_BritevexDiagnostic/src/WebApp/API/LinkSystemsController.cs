@@ -73,7 +73,7 @@ namespace Britevex.Diagnostic.WebApp.API
             {
                 method = RequestMethods.POST,
                 contentType = "application/json",
-                url = $"{Request.Scheme}://{Request.Host}{Request.PathBase}/api/BaseLineLocal/CheckPassword/" + parameters.Password
+                url = $"{Request.Scheme}://{Request.Host}{Request.PathBase}/api/BaseLineLocal/CheckPassword/" + Uri.EscapeDataString(parameters.Password)
             };
 
             Task<Response<string>> tValidateStructure = ServiceHelper.CallServiceAdvancedAsync(requestParams);
@@ -105,7 +105,7 @@ namespace Britevex.Diagnostic.WebApp.API
             }
 
             requestParams.url = $"{Request.Scheme}://{Request.Host}{Request.PathBase}/api/BaseLineLocal/ValidCharacterInPassword/";
-            requestParams.preFormatedParameters = $"\"{parameters.Password}\"";
+            requestParams.preFormatedParameters = JsonConvert.SerializeObject(parameters.Password);
 
             Task<Response<string>> tValidateCharactersPassword = ServiceHelper.CallServiceAdvancedAsync(requestParams);
 
@@ -658,17 +658,18 @@ namespace Britevex.Diagnostic.WebApp.API
                     IInstaller installerNoProduct = new Core.InstallerFactory.InstallerFactory().GetInstaller(result2.Item2.Name);
 
                     GetDataMessageResult resultInstall = installerNoProduct.InstallServicePack(productVersion, result2.Item2.SpVersion);
+                    response.success = resultInstall.ExceptionId == Guid.Empty;
 
                     response.messages.Add(new ResponseMessage
                     {
-                        type = MessageType.Info,
-                        message = $"{Resource.strUpdateEnd} {productName} {productVersion} {productVersionToString}"
+                        type = response.success ? MessageType.Info : MessageType.Error,
+                        message = $"{(response.success ? Resource.strUpdateEnd : Resource.strBeginUpdateProductError)} {productName} {productVersion} {productVersionToString}"
                     });
 
                     if (IsUpdate)
                     {
                         DiagnoserMessageConext.UpdateMessage();
-                        DiagnoserMessageConext.SetMessage(Resource.strUpdateEnd + " " + productName + " " + productVersionToString, DiagnoserImageTypeEnum.OK, userId);
+                        DiagnoserMessageConext.SetMessage((response.success ? Resource.strUpdateEnd : Resource.strBeginUpdateProductError) + " " + productName + " " + productVersionToString, response.success ? DiagnoserImageTypeEnum.OK : DiagnoserImageTypeEnum.ERROR, userId);
                         DiagnoserMessageConext.UpdateMessage();
                     }
 
